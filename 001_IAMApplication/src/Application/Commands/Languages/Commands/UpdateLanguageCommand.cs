@@ -1,0 +1,20 @@
+using IAM.Shared;
+using IAM.Shared.Ids;
+using IAM.Shared.Interfaces;
+
+namespace IAM.Application.Commands.Languages.Commands
+{
+    public class UpdateLanguageCommand : ICommand<LanguageId>
+    {
+        public UpdateLanguageCommand(LanguageId id, string name, bool isActive)
+        {
+            Id = id;
+            Name = name;
+            IsActive = isActive;
+        }
+
+        public LanguageId Id { get; set; }
+        public string Name { get; set; } = default!;
+        public bool IsActive { get; set; } = default!;
+    }
+}

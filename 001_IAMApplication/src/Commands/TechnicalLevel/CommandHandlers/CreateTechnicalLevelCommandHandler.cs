@@ -1,0 +1,39 @@
+using IAM.Application.Commands.TechnicalLevels.Commands;
+using IAM.Application.Dto;
+using IAM.Application.Extensions;
+using IAM.Application.Interfaces;
+using IAM.Shared.Base;
+using IAM.Shared.Ids;
+using IAM.Shared.Interfaces;
+using Mapster;
+using MediatR;
+using Microsoft.Extensions.Caching.Memory;
+
+namespace IAM.Application.Commands.TechnicalLevels.CommandHandlers
+{
+    public class
+        CreateTechnicalLevelCommandHandler : ICommandHandler<CreateTechnicalLevelCommand, TechnicalLevelId>
+    {
+        private readonly IMemoryCache _cache;
+        private readonly IUnitOfWork _unitOfWork;
+
+        public CreateTechnicalLevelCommandHandler(IUnitOfWork unitOfWork, IMemoryCache cache)
+        {
+            _unitOfWork = unitOfWork;
+            _cache = cache;
+        }
+
+        public async Task<Result<TechnicalLevelId>> Handle(CreateTechnicalLevelCommand request,
+            CancellationToken cancellationToken)
+        {
+            var entity = request.Adapt<TechnicalLevelDto>().ToEntity();
+
+            await _unitOfWork.TechnicalLevels?.CreateAsync(entity, cancellationToken)!;
+            await _unitOfWork.SaveChangesAsync(cancellationToken);
+
+            _cache.Remove("TechnicalLevel");
+
+            return Result.Ok(entity.Id);
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using BT.Logger.Abstraction;
+using IAM.Application.Commands.UserProfiles.Commands;
+using IAM.Application.Interfaces;
+using IAM.Application.Specifications;
+using IAM.Shared.Base;
+using IAM.Shared.Interfaces;
+using IAM.Shared.Interfaces.ValidationErrors;
+using IAM.Shared.Ids;
+using Microsoft.Extensions.Localization;
+
+namespace IAM.Application.Commands.UserProfiles.CommandHandlers;
+
+public class SetUserProfilePrivacyCommandHandler(
+    IStringLocalizer<SharedResource> sharedLocalizer,
+    IUnitOfWork unitOfWork,
+    ILoggerAdapter<SetUserProfilePrivacyCommand> logger) : ICommandHandler<SetUserProfilePrivacyCommand, UserProfileId>
+{
+    private readonly IStringLocalizer<SharedResource> _sharedLocalizer = sharedLocalizer;
+    private readonly IUnitOfWork _unitOfWork = unitOfWork;
+    private readonly ILoggerAdapter<SetUserProfilePrivacyCommand> _logger = logger;
+
+    public async Task<Result<UserProfileId>> Handle(SetUserProfilePrivacyCommand request, CancellationToken cancellationToken)
+    {
+        if (request.UserId == UserId.Empty)
+        {
+            return Result.Fail<UserProfileId>(Error.Invalid(
+                string.Format(_sharedLocalizer["{0}Invalid"], _sharedLocalizer["UserId"])));
+        }
+
+        if (request.UserProfileId == UserProfileId.Empty)
+        {
+            return Result.Fail<UserProfileId>(Error.Invalid(
+                string.Format(_sharedLocalizer["{0}Invalid"], _sharedLocalizer["UserProfileId"])));
+        }
+
+        var specUser = new GetUsersSpecification(request.UserId, true);
+        var user = _unitOfWork.Users.FindWithSpecificationPattern(specUser).FirstOrDefault();
+        if (user == null)
+        {
+            return Result.Fail<UserProfileId>(Error.NotFound(
+                string.Format(_sharedLocalizer["{0}NotFound"], _sharedLocalizer["UserId"])));
+        }
+
+        var userProfile = user.UserProfiles.FirstOrDefault(s => s.Id == request.UserProfileId);
+        if (userProfile == null)
+        {
+            return Result.Fail<UserProfileId>(Error.NotFound(
+                string.Format(_sharedLocalizer["{0}NotFound"], _sharedLocalizer["UserProfileId"])));
+        }
+
+        userProfile.IsPublic = request.IsPublic;
+        _unitOfWork.UserProfiles.Update(userProfile);
+        
+        try
+        {
+            _unitOfWork.Users.Update(user);
+            await _unitOfWork.SaveChangesAsync();
+
+            return Result.Ok(request.UserProfileId);
+        }
+        catch (Exception e)
+        {
+            _logger.LogError(e, "Update Profile");
+            return Result.Fail<UserProfileId>(Error.Create(e.Message));
+        }
+    }
+}

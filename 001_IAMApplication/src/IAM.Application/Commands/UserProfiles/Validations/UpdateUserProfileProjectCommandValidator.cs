@@ -1,0 +1,22 @@
+using FluentValidation;
+using IAM.Application.Commands.UserProfiles.Commands;
+using Microsoft.Extensions.Localization;
+
+namespace IAM.Application.Commands.UserProfiles.Validations;
+
+public class UpdateUserProfileProjectCommandValidator : AbstractValidator<UpdateUserProfileProjectCommand>
+{
+    public UpdateUserProfileProjectCommandValidator(IStringLocalizer<SharedResource> sharedLocalizer)
+    {
+        RuleFor(x => x.Id).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["Id"])).NotEqual(Shared.Ids.UserProfileProjectId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["Id"]));
+        RuleFor(x => x.UserId).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["UserId"])).NotEqual(Shared.Ids.UserId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["UserId"]));
+        RuleFor(x => x.UserProfileId).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["UserProfileId"])).NotEqual(Shared.Ids.UserProfileId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["UserProfileId"]));
+        RuleFor(x => x.ProjectTypeId).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["ProjectTypeId"])).NotEqual(Shared.Ids.ProjectTypeId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["ProjectTypeId"]));
+        RuleFor(x => x.ProjectName).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["ProjectName"])).MinimumLength(3).WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"], sharedLocalizer["ProjectName"], 3)).MaximumLength(50).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["ProjectName"], 50));
+        RuleFor(x => x.Sector).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["Sector"])).MinimumLength(3).WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"], sharedLocalizer["Sector"], 3));
+        RuleFor(x => x.ProjectUrl).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["ProjectUrl"])).Matches(@"[-a-zA-Z0-9@:%._\+~#=]{1,256}\.[a-zA-Z0-9()]{1,6}\b([-a-zA-Z0-9()@:%_\+.~#?&//=]*)").WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["ProjectUrl"])).MinimumLength(3).WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"], sharedLocalizer["ProjectUrl"], 3)).MaximumLength(50).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["ProjectUrl"], 50));
+        RuleFor(x => x.ProjectTechnical).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["ProjectTechnical"])).MinimumLength(3).WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"], sharedLocalizer["ProjectTechnical"], 3)).MaximumLength(50).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["ProjectTechnical"], 50));
+        RuleFor(x => x.ProjectDescription).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["ProjectDescription"])).MinimumLength(3).WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"], sharedLocalizer["ProjectDescription"], 3)).MaximumLength(200).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["ProjectDescription"], 200));
+        RuleFor(x => x.TeamMembersCount).NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["TeamMembersCount"])).InclusiveBetween(1, 100).WithMessage(string.Format(sharedLocalizer["{0}ShouldBeBetween"].Value + "1 - 100", sharedLocalizer["TeamMembersCount"]));
+    }
+}

@@ -1,0 +1,17 @@
+using IAM.Application.Handlers;
+using IAM.Domain.Domains;
+
+namespace IAM.Application.Specifications;
+
+public class GetEmailGroupsSpecification : BaseSpecification<EmailGroup>
+{
+    public GetEmailGroupsSpecification(string? query = null) :
+        base(item => string.IsNullOrEmpty(query) ||
+                      item.Name.ToLower().Contains(query.ToLower()) ||
+                      item.Description.ToLower().Contains(query.ToLower())
+        )
+    {
+        AddOrderBy(s => s.Id);
+        AddInclude(s => s.EmailGroupEmails);
+    }
+}

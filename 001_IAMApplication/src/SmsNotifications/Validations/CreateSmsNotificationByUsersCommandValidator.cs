@@ -1,0 +1,20 @@
+using IAM.Application.Commands.SmsNotifications.Commands;
+using IAM.Shared.Ids;
+using FluentValidation;
+using Microsoft.Extensions.Localization;
+
+namespace IAM.Application.Commands.SmsNotifications.Validations
+{
+    public class CreateSmsNotificationByUsersCommandValidator : AbstractValidator<CreateSmsNotificationByUsersCommand>
+    {
+        public CreateSmsNotificationByUsersCommandValidator(
+            IStringLocalizer<CreateSmsNotificationByUsersCommand> localizer)
+        {
+            RuleFor(x => x.SmsTemplateId).NotEqual(SmsTemplateId.Empty).WithMessage(localizer["IsRequired"])
+                .NotNull().WithMessage(localizer["IsRequired"]);
+            RuleFor(x => x.Users).NotNull().WithMessage(localizer["IsRequired"]);
+            RuleFor(x => x.Schedule).GreaterThan(DateTimeOffset.Now).When(s => s.Schedule.HasValue)
+                .WithMessage(localizer["MustBeInFuture"]);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using IAM.Shared.Domain;
+using OpenIddict.EntityFrameworkCore.Models;
+
+namespace IAM.Domain.Domains;
+
+public class IdsToken :
+    OpenIddictEntityFrameworkCoreToken<long, IdsApplication, IdsAuthorization>, IBaseEntity
+{
+}

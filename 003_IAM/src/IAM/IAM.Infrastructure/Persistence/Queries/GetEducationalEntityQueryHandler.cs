@@ -1,0 +1,68 @@
+using IAM.Application;
+using IAM.Application.Dto;
+using IAM.Application.Interfaces;
+using IAM.Application.Persistence.Queries;
+using IAM.Application.Settings;
+using IAM.Application.Specifications;
+using IAM.Shared.Base;
+using IAM.Shared.Interfaces;
+using Mapster;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
+
+namespace IAM.Infrastructure.Persistence.Queries;
+
+/// <summary>
+///     Manejador para consultar las entidades educativas de los usuarios
+/// </summary>
+public class GetEducationalEntityQueryHandler : IQueryHandler<GetEducationalEntityQuery, PaginatedList<EducationalEntityDto>>
+{
+    private readonly IUnitOfWork _unitOfWork;
+    private readonly IMemoryCache _cache;
+    private readonly IAMCacheSettings _optionsIamCacheSettings;
+
+    /// <summary>
+    ///     Inicializar acceso a objetos
+    /// </summary>
+    /// <param name="unitOfWork"></param>
+    /// <param name="cache"></param>
+    /// <param name="optionsIamCacheSettings"></param>
+    public GetEducationalEntityQueryHandler(IUnitOfWork unitOfWork, IMemoryCache cache, IOptionsMonitor<IAMCacheSettings> optionsIamCacheSettings)
+    {
+        _unitOfWork = unitOfWork;
+        _cache = cache;
+        _optionsIamCacheSettings = optionsIamCacheSettings.CurrentValue;
+    }
+
+    /// <summary>
+    ///     Método para administrar la solicitud interna
+    /// </summary>
+    /// <param name="request"></param>
+    /// <param name="cancellationToken"></param>
+    /// <returns></returns>
+    public async Task<Result<PaginatedList<EducationalEntityDto>>> Handle(GetEducationalEntityQuery request,
+        CancellationToken cancellationToken)
+    {
+        if (!_cache.TryGetValue("EducationalEntity", out List<Domain.Domains.EducationalEntity>? entities))
+        {
+            entities = _unitOfWork.EducationalEntities.FindWithSpecificationPattern(new GetEducationalEntitiesSpecification()).ToList();
+            var cacheEntryOptions = new MemoryCacheEntryOptions()
+                .SetSlidingExpiration(TimeSpan.FromSeconds(Math.Abs(_optionsIamCacheSettings.ExpireSeconds - 10)))
+                .SetAbsoluteExpiration(TimeSpan.FromSeconds(Math.Abs(_optionsIamCacheSettings.ExpireSeconds - 10)))
+                .SetPriority(CacheItemPriority.Normal)
+                .SetSize(1024 * 50);
+            _cache.Set("EducationalEntity", entities, cacheEntryOptions);
+        }
+
+        var count = _unitOfWork.EducationalEntities.FindWithSpecificationPattern(entities!.Where(s => s.IsActive).ToList(), request.Specification).Count();
+        var query = _unitOfWork.EducationalEntities.FindWithSpecificationPattern(entities!.Where(s => s.IsActive).ToList(), request.Specification)
+            .Skip(((request.Page ?? 1) - 1) * (request.PageCount ?? 10)).Take(request.PageCount ?? 10);
+
+
+        var models = query.ProjectToType<EducationalEntityDto>().ToList();
+        var countResults =
+            await PaginatedList<EducationalEntityDto>.CreateAsync(models, count, request.Page ?? 1, request.PageCount ?? 10);
+
+        return Result.Ok(countResults);
+    }
+}

@@ -1,0 +1,57 @@
+using IAM.Application;
+using IAM.Application.Dto;
+using IAM.Application.Persistence.Queries;
+using IAM.Application.ViewModels;
+using IAM.Domain.Domains;
+using IAM.Shared.Base;
+using IAM.Shared.Interfaces;
+using Mapster;
+using MediatR;
+using Microsoft.AspNetCore.Http;
+using IAM.Application.Interfaces;
+using IAM.Application.Specifications;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
+using IAM.Application.Settings;
+
+namespace IAM.Infrastructure.Persistence.Queries;
+
+
+public class GetLanguageLevelQueryHandler : IQueryHandler<GetLanguageLevelQuery, PaginatedList<LanguageLevelDto>>
+{
+    private readonly IUnitOfWork _unitOfWork;
+    private readonly IMemoryCache _cache;
+    private readonly IAMCacheSettings _optionsIamCacheSettings;
+
+
+    public GetLanguageLevelQueryHandler(IUnitOfWork unitOfWork, IMemoryCache cache, IOptionsMonitor<IAMCacheSettings> optionsIamCacheSettings)
+    {
+        _unitOfWork = unitOfWork;
+        _cache = cache;
+        _optionsIamCacheSettings = optionsIamCacheSettings.CurrentValue;
+    }
+    public async Task<Result<PaginatedList<LanguageLevelDto>>> Handle(GetLanguageLevelQuery request, CancellationToken cancellationToken)
+    {
+        if (!_cache.TryGetValue("LanguageLevel", out List<LanguageLevel>? entities))
+        {
+            entities = _unitOfWork.LanguageLevels.FindWithSpecificationPattern(new GetLanguageLevelsSpecification(null)).ToList();
+            MemoryCacheEntryOptions options = new MemoryCacheEntryOptions()
+                .SetSlidingExpiration(TimeSpan.FromSeconds(Math.Abs(_optionsIamCacheSettings.ExpireSeconds - 10)))
+                .SetAbsoluteExpiration(TimeSpan.FromSeconds(Math.Abs(_optionsIamCacheSettings.ExpireSeconds - 10)))
+                .SetPriority(CacheItemPriority.Normal)
+                .SetSize(1024 * 50);
+            _cache.Set("LanguageLevel", entities, options);
+        }
+        var count = _unitOfWork.LanguageLevels.FindWithSpecificationPattern(entities.Where(s => s.IsActive).ToList(), request.Specification).Count();
+        var list = _unitOfWork.LanguageLevels
+            .FindWithSpecificationPattern(entities.Where(s => s.IsActive).ToList(), request.Specification)
+            .Skip(((request.Page ?? 1) - 1) * (request.PageCount ?? 10))
+            .Take(request.PageCount ?? 10)
+            .ProjectToType<LanguageLevelDto>().ToList();
+
+
+
+        return Result.Ok(await PaginatedList<LanguageLevelDto>.CreateAsync(list, count, request.Page ?? 1, request.PageCount ?? 10));
+    }
+
+}

@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.Reflection;
+using IAM.Domain.Domains;
+using IAM.Domain.Shared.Enums;
+using IAM.Domain.Shared.Repositories;
+using IAM.Infrastructure.Persistence.Ef.Converters.IdsConverters;
+using IAM.Shared.Enums;
+using IAM.Shared.Ids;
+using IAM.Shared.Models;
+using IAM.Shared.Payloads;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Metadata.Internal;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+#pragma warning disable 219, 612, 618
+#nullable disable
+
+namespace IAM.Infrastructure.Persistence.Ef.Optimized
+{
+    internal partial class EmailTemplateEntityType
+    {
+        public static RuntimeEntityType Create(RuntimeModel model, RuntimeEntityType baseEntityType = null)
+        {
+            var runtimeEntityType = model.AddEntityType(
+                "IAM.Domain.Domains.EmailTemplate",
+                typeof(EmailTemplate),
+                baseEntityType,
+                sharedClrType: false,
+                discriminatorProperty: null,
+                changeTrackingStrategy: ChangeTrackingStrategy.Snapshot,
+                indexerPropertyInfo: null,
+                propertyBag: false,
+                discriminatorValue: null);
+
+            var id = runtimeEntityType.AddProperty(
+                "Id",
+                typeof(EmailTemplateId),
+                typeof(EmailTemplate).GetProperty("Id", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                typeof(EmailTemplate).GetField("<Id>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                PropertyAccessMode.PreferField,
+                nullable: false,
+                concurrencyToken: false,
+                valueGenerated: ValueGenerated.Never,
+                beforeSaveBehavior: PropertySaveBehavior.Save,
+                afterSaveBehavior: PropertySaveBehavior.Throw,
+                valueConverter: new EmailTemplateIdConverter());
+
+            var emailBody = runtimeEntityType.AddProperty(
+                "EmailBody",
+                typeof(string),
+                typeof(EmailTemplate).GetProperty("EmailBody", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                typeof(EmailTemplate).GetField("<EmailBody>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                PropertyAccessMode.PreferField,
+                maxLength: 50000,
+                nullable: false,
+                concurrencyToken: false,
+                valueGenerated: ValueGenerated.Never,
+                beforeSaveBehavior: PropertySaveBehavior.Save,
+                afterSaveBehavior: PropertySaveBehavior.Save);
+
+            var emailBodyArgs = runtimeEntityType.AddProperty(
+                "EmailBodyArgs",
+                typeof(List<string>),
+                typeof(EmailTemplate).GetProperty("EmailBodyArgs", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                typeof(EmailTemplate).GetField("<EmailBodyArgs>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                PropertyAccessMode.PreferField,
+                nullable: false,
+                concurrencyToken: false,
+                valueGenerated: ValueGenerated.Never,
+                beforeSaveBehavior: PropertySaveBehavior.Save,
+                afterSaveBehavior: PropertySaveBehavior.Save,
+                valueConverter: new ListStringConverter());
+
+            var emailSubject = runtimeEntityType.AddProperty(
+                "EmailSubject",
+                typeof(string),
+                typeof(EmailTemplate).GetProperty("EmailSubject", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                typeof(EmailTemplate).GetField("<EmailSubject>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                PropertyAccessMode.PreferField,
+                maxLength: 500,
+                nullable: false,
+                concurrencyToken: false,
+                valueGenerated: ValueGenerated.Never,
+                beforeSaveBehavior: PropertySaveBehavior.Save,
+                afterSaveBehavior: PropertySaveBehavior.Save);
+
+            var emailSubjectArgs = runtimeEntityType.AddProperty(
+                "EmailSubjectArgs",
+                typeof(List<string>),
+                typeof(EmailTemplate).GetProperty("EmailSubjectArgs", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                typeof(EmailTemplate).GetField("<EmailSubjectArgs>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly),
+                PropertyAccessMode.PreferField,
+                nullable: false,
+                concurrencyToken: false,
+                valueGenerated: ValueGenerated.Never,
+                beforeSaveBehavior: PropertySaveBehavior.Save,
+                afterSaveBehavior: PropertySaveBehavior.Save,
+                valueConverter: new ListStringConverter());
+
+            var key = runtimeEntityType.AddKey(
+                new[] { id });
+            runtimeEntityType.SetPrimaryKey(key);
+
+            return runtimeEntityType;
+        }
+
+        public static void CreateAnnotations(RuntimeEntityType runtimeEntityType)
+        {
+            runtimeEntityType.AddAnnotation("Relational:FunctionName", null);
+            runtimeEntityType.AddAnnotation("Relational:Schema", null);
+            runtimeEntityType.AddAnnotation("Relational:SqlQuery", null);
+            runtimeEntityType.AddAnnotation("Relational:TableName", "Noti_EmailTemplates");
+            runtimeEntityType.AddAnnotation("Relational:ViewName", null);
+            runtimeEntityType.AddAnnotation("Relational:ViewSchema", null);
+
+            Customize(runtimeEntityType);
+        }
+
+        static partial void Customize(RuntimeEntityType runtimeEntityType);
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.ChangeTracking;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace IAM.Infrastructure.Persistence.Ef.Converters
+{
+    public class DictionaryComparer : ValueComparer<Dictionary<string, object>>
+    {
+        public DictionaryComparer() : base((c1, c2) => c1.SequenceEqual(c2), t => t.GetHashCode()) { }
+    }
+}

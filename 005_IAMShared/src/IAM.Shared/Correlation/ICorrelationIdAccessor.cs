@@ -1,0 +1,6 @@
+namespace  IAM.Shared.Correlation;
+
+public interface ICorrelationIdAccessor
+{
+    string CorrelationId { get; }
+}

@@ -1,0 +1,10 @@
+namespace  IAM.Shared.Enums
+{
+    public enum AuditType
+    {
+        None,
+        Create,
+        Update,
+        Delete
+    }
+}

@@ -1,0 +1,9 @@
+namespace  IAM.Shared.Enums
+{
+    public enum EmailSendStatus
+    {
+        Pending,
+        Sending,
+        Completed
+    }
+}

@@ -1,0 +1,7 @@
+namespace IAM.Shared.Enums;
+
+public enum HashType
+{
+  Sha256,
+  Sha512
+}

@@ -1,0 +1,8 @@
+namespace  IAM.Shared.Enums
+{
+    public enum Interval
+    {
+        Once,
+        Divide
+    }
+}

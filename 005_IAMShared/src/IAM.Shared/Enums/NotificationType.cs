@@ -1,0 +1,10 @@
+namespace  IAM.Shared.Enums
+{
+    public enum NotificationType
+    {
+          Info,
+          Danger, 
+          Warning,
+          Success
+    }
+}
