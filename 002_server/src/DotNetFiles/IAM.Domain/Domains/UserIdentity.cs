@@ -78,7 +78,7 @@ public class UserIdentity:IdentityUser<string>, IBaseEntity
     {
         var profile = new UserProfile
         {
-            Id = UserProfileId.New(),
+            Id = IAM.Shared.Ids.UserProfileId.New(),
             UserId=Id,
             FirstName = firstName,
             NationalId = nationalId,
