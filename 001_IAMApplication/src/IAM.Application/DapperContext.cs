@@ -3,7 +3,6 @@ using MySql.Data.MySqlClient;
 using System.Data;
 using System.Linq.Expressions;
 using IAM.Application.Specifications;
-using IAM.Shared.Services;
 using Mapster;
 
 namespace IAM.Application

@@ -1,5 +1,4 @@
 using IAM.Domain.Domains;
-using IAM.Domain.StronglyId;
 using IAM.Shared.Domain;
 using IAM.Shared.Ids;
 

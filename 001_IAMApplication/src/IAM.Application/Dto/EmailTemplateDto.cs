@@ -1,4 +1,3 @@
-using IAM.Domain.StronglyId;
 using IAM.Shared.Domain;
 using IAM.Shared.Ids;
 using IAM.Domain.Domains;

@@ -1,4 +1,3 @@
-using IAM.Application.Common.Mapping;
 using IAM.Domain.Domains;
 using IAM.Shared.Domain;
 using IAM.Shared.Interfaces;

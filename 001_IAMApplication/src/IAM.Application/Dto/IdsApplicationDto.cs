@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using IAM.Domain.StronglyId;
 using IAM.Shared.Domain;
 using IAM.Domain.Domains;
 using IAM.Shared.Ids;

@@ -1,4 +1,3 @@
-using IAM.Domain.StronglyId;
 using IAM.Shared.Domain;
 using IAM.Domain.Domains;
 using IAM.Shared.Ids;

@@ -1,6 +1,5 @@
 using System.Linq;
 using IAM.Domain.Domains;
-using IAM.Domain.StronglyId;
 using IAM.Shared.Domain;
 using IAM.Shared.Ids;
 using IAM.Shared.Models;

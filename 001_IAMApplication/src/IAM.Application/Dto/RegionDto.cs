@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using IAM.Domain.Domains;
-using IAM.Domain.StronglyId;
 using IAM.Shared.Domain;
 
 namespace IAM.Application.Dto;

@@ -16,4 +16,12 @@ public class GetCountriesSpecification : BaseSpecification<Country>
         AddInclude("Regions.Cities");
         AddOrderBy(s => s.Id);
     }
+
+    public GetCountriesSpecification(CountryId id) :
+        base(item => item.Id == id)
+    {
+        AddInclude(s => s.Regions);
+        AddInclude("Regions.Cities");
+        AddOrderBy(s => s.Id);
+    }
 }

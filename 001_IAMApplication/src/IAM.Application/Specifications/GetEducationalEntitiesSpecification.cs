@@ -13,4 +13,10 @@ public class GetEducationalEntitiesSpecification : BaseSpecification<Educational
     {
         AddOrderBy(s => s.Id);
     }
+
+    public GetEducationalEntitiesSpecification(EducationalEntityId id) :
+        base(item => item.Id == id)
+    {
+        AddOrderBy(s => s.Id);
+    }
 }

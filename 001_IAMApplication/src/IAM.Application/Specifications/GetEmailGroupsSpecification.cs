@@ -1,5 +1,6 @@
 using IAM.Application.Handlers;
 using IAM.Domain.Domains;
+using IAM.Shared.Ids;
 
 namespace IAM.Application.Specifications;
 
@@ -10,6 +11,13 @@ public class GetEmailGroupsSpecification : BaseSpecification<EmailGroup>
                       item.Name.ToLower().Contains(query.ToLower()) ||
                       item.Description.ToLower().Contains(query.ToLower())
         )
+    {
+        AddOrderBy(s => s.Id);
+        AddInclude(s => s.EmailGroupEmails);
+    }
+
+    public GetEmailGroupsSpecification(EmailGroupId id) :
+        base(item => item.Id == id)
     {
         AddOrderBy(s => s.Id);
         AddInclude(s => s.EmailGroupEmails);

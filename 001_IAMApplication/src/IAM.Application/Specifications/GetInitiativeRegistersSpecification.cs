@@ -13,4 +13,10 @@ public class GetInitiativeRegistersSpecification : BaseSpecification<InitiativeR
         AddInclude(s => s.UserProfile);
         AddInclude(s => s.FormSubmission);
     }
+
+    public GetInitiativeRegistersSpecification(UserProfileId userProfileId, InitiativePublishId initiativePublishId) :
+        base(item => item.UserProfileId == userProfileId && item.InitiativePublishId == initiativePublishId)
+    {
+        AddOrderBy(s => s.Id);
+    }
 }

@@ -1,5 +1,6 @@
 using IAM.Application.Handlers;
 using IAM.Domain.Domains;
+using IAM.Shared.Ids;
 
 namespace IAM.Application.Specifications;
 
@@ -9,6 +10,12 @@ public class GetLanguagesSpecification : BaseSpecification<Language>
         base(item => string.IsNullOrEmpty(query) ||
                       item.Name.ToLower().Contains(query.ToLower())
         )
+    {
+        AddOrderBy(s => s.Id);
+    }
+
+    public GetLanguagesSpecification(LanguageId id) :
+        base(item => item.Id == id)
     {
         AddOrderBy(s => s.Id);
     }

@@ -1,5 +1,6 @@
 using IAM.Application.Handlers;
 using IAM.Domain.Domains;
+using IAM.Shared.Ids;
 
 namespace IAM.Application.Specifications;
 
@@ -10,6 +11,12 @@ public class GetNationalitiesSpecification : BaseSpecification<Nationality>
                       item.Name.ToLower().Contains(query.ToLower()) ||
                       item.NameAlt.ToLower().Contains(query.ToLower())
         )
+    {
+        AddOrderBy(s => s.Id);
+    }
+
+    public GetNationalitiesSpecification(NationalityId id) :
+        base(item => item.Id == id)
     {
         AddOrderBy(s => s.Id);
     }

@@ -15,4 +15,11 @@ public class GetRegionsSpecification : BaseSpecification<Region>
         AddInclude(s => s.Cities);
         AddOrderBy(s => s.Id);
     }
+
+    public GetRegionsSpecification(RegionId id) :
+        base(item => item.Id == id)
+    {
+        AddInclude(s => s.Cities);
+        AddOrderBy(s => s.Id);
+    }
 }

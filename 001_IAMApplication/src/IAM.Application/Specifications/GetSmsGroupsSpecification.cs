@@ -1,5 +1,6 @@
 using IAM.Application.Handlers;
 using IAM.Domain.Domains;
+using IAM.Shared.Ids;
 
 namespace IAM.Application.Specifications;
 
@@ -10,6 +11,13 @@ public class GetSmsGroupsSpecification : BaseSpecification<SmsGroup>
                       item.Name.ToLower().Contains(query.ToLower()) ||
                       item.Description.ToLower().Contains(query.ToLower())
         )
+    {
+        AddOrderBy(s => s.Id);
+        AddInclude(s => s.SmsGroupMobiles);
+    }
+
+    public GetSmsGroupsSpecification(SmsGroupId id) :
+        base(item => item.Id == id)
     {
         AddOrderBy(s => s.Id);
         AddInclude(s => s.SmsGroupMobiles);

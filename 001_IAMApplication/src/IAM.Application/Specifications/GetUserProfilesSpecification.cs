@@ -1,6 +1,7 @@
 using IAM.Application.Handlers;
 using IAM.Domain.Domains;
 using IAM.Shared.Ids;
+using IAM.Shared.ValueObjects;
 
 namespace IAM.Application.Specifications;
 
@@ -43,5 +44,27 @@ public class GetUserProfilesSpecification : BaseSpecification<UserProfile>
             AddInclude(s => s.UserProfileProjects);
             AddInclude(s => s.UserProfileProgrammingSkills);
         }
+    }
+
+    public GetUserProfilesSpecification(NationalId nationalId) :
+        base(s => s.NationalId == nationalId)
+    {
+        AddOrderBy(s => s.Id);
+    }
+
+    public GetUserProfilesSpecification(UserId userId, UserProfileId id, bool all = false, bool educations = false,
+        bool experiences = false, bool trainings = false, bool languages = false, bool projects = false,
+        bool skills = false, bool initiativeRegisters = false) :
+        base(s => s.UserId == userId.Value && s.Id == id)
+    {
+        AddOrderBy(s => s.Id);
+        if (all || educations) AddInclude(s => s.UserProfileEducations);
+        if (all || experiences) AddInclude(s => s.UserProfileExperiences);
+        if (all || trainings) AddInclude(s => s.UserProfileTrainings);
+        if (all || languages) AddInclude(s => s.UserProfileLanguages);
+        if (all || projects) AddInclude(s => s.UserProfileProjects);
+        if (all || skills) AddInclude(s => s.UserProfileProgrammingSkills);
+        if (all || initiativeRegisters) AddInclude(s => s.InitiativeRegisters);
+        if (all) AddInclude(s => s.UserProfileGuardian);
     }
 }

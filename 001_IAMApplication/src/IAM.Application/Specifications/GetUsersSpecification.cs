@@ -75,4 +75,22 @@ public class GetUsersSpecification : BaseSpecification<UserIdentity>
             AddInclude(s => s.UserRoles);
         }
     }
+
+    public GetUsersSpecification(NationalId nationalId, bool all = true) :
+        base(s => s.UserName == nationalId.Value)
+    {
+        AddInclude(s => s.UserProfiles);
+        if (all)
+        {
+            AddInclude(s => s.Claims);
+            AddInclude(s => s.UserRoles);
+        }
+    }
+
+    public GetUsersSpecification(UserId id, IdsApplicationId idsApplicationId, IdsContainerId idsContainerId) :
+        base(s => s.Id == id.Value && s.Containers.Any(c => c.Id == idsContainerId && c.IdsApplicationId == idsApplicationId.Value))
+    {
+        AddInclude(s => s.Containers);
+        AddInclude(s => s.UserIdentitySelectedContainers);
+    }
 }

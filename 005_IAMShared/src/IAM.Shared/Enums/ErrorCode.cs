@@ -9,6 +9,8 @@ namespace  IAM.Shared.Enums
         NotFound = 100005,
         Create = 100006,
         ValidationError = 100007,
+        ModelValidation = ValidationError,
+        RegisterUserClosedRegister = 100008,
         ServerError = 50000,
         Empty =  0
 

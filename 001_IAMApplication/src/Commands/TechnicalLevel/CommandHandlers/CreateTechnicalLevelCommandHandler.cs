@@ -1,6 +1,5 @@
 using IAM.Application.Commands.TechnicalLevels.Commands;
 using IAM.Application.Dto;
-using IAM.Application.Extensions;
 using IAM.Application.Interfaces;
 using IAM.Shared.Base;
 using IAM.Shared.Ids;

@@ -4,7 +4,7 @@ using IAM.Application.Interfaces;
 using IAM.Application.Specifications;
 using IAM.Shared;
 using IAM.Shared.Base;
-using IAM.Shared.constants;
+using IAM.Shared.Constants;
 using IAM.Shared.Ids;
 using IAM.Shared.Interfaces;
 using IAM.Shared.Interfaces.ValidationErrors;

@@ -32,7 +32,7 @@ namespace IAM.Application.Commands.Users.CommandHandlers
                 if (request.IdsContainerId == Shared.Ids.IdsContainerId.Empty)
                     return Result.Fail(ValidationErrors.Error.Invalid(string.Format(_sharedLocalizer["{0}Invalid"], _sharedLocalizer["ContainerId"].Value)));
 
-                var user = (await _unitOfWork.Users.FindWithSpecificationPattern(new Specifications.GetUsersSpecification(request.UserId, true))).ToList().FirstOrDefault();
+                var user = (_unitOfWork.Users.FindWithSpecificationPattern(new Specifications.GetUsersSpecification(request.UserId, true))).ToList().FirstOrDefault();
                 var selectedContainerExist = user?.UserIdentitySelectedContainers.Where(s => s.IdsApplicationId == request.IdsApplicationId.Value).ToList();
                 if (selectedContainerExist != null && selectedContainerExist.Any())
                 {

@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Localization;
-using IAM.Application.Clients;
 using IAM.Application.Commands.SmsNotifications.Commands;
 using IAM.Application.Interfaces;
 using IAM.Domain.Domains;
@@ -8,7 +7,6 @@ using IAM.Shared.Ids;
 using IAM.Shared.Interfaces;
 using RestSharp;
 using System.Reflection.Metadata;
-using IAM.Application.Consts.Shared.Application;
 using IAM.Shared.Interfaces.ValidationErrors;
 using IAM.Shared.Settings;
 
@@ -30,7 +28,7 @@ namespace IAM.Application.Commands.SmsNotifications.CommandHandlers
 
         public async Task<Result<List<string>>> Handle(SendSmsNotificationCommand request, CancellationToken cancellationToken)
         {
-            var options = new RestClientOptions("https://el.cloud.unifonic.com")
+            var options = new RestClientOptions(_smsOptions.BaseUrl)
             {
                 MaxTimeout = -1
             };

@@ -131,10 +131,10 @@ public class AddUserProfileCommandValidator : AbstractValidator<AddUserProfileCo
         RuleFor(x => x.NationalId)
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["NationalId"]))
-            .Must(s => s.NationalIdCheck() != NationIdType.Unknown)
-            .Must(s => s.NationalIdCheck() == NationIdType.SaudiNationalId).When(s => s.NationalityId == IAM.Domain.Domains.Nationality.SaudiArabia.Id)
+            .Must(s => s.NationalIdCheck() != NationIdType.Invalid)
+            .Must(s => s.NationalIdCheck() == NationIdType.Saudi).When(s => s.NationalityId == IAM.Domain.Domains.Nationality.SaudiArabia.Id)
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]))
-            .Must(s => s.NationalIdCheck() == NationIdType.IqamaNumber).When(s => s.NationalityId != IAM.Domain.Domains.Nationality.SaudiArabia.Id)
+            .Must(s => s.NationalIdCheck() == NationIdType.NonSaudi).When(s => s.NationalityId != IAM.Domain.Domains.Nationality.SaudiArabia.Id)
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]));
                
         RuleFor(x => x.Health_ProblemDescription)

@@ -103,7 +103,7 @@ public class UpdateUserProfileCommandValidator : AbstractValidator<UpdateUserPro
         RuleFor(x => x.RelationTypeId).NotEmpty().NotNull().NotEqual(RelationTypeId.Empty).When(s => s.Id != mainProfileId).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["RelationTypeId"]));
         RuleFor(x => x.MotherSaudiId).NotEmpty().NotNull().When(s => s.IsSaudiMother)
                 .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["MotherSaudiId"]))
-                .Must(s => s.NationalIdCheck() != SaudiNationalIdExtensions.SaudiNationalIdCheck.Invalid).When(s => s.IsSaudiMother)
+                .Must(s => s.NationalIdCheck() != NationIdType.Invalid).When(s => s.IsSaudiMother)
                 .WithMessage(string.Format(sharedLocalizer["IsNotValidNationalId"]));
 
         //health study

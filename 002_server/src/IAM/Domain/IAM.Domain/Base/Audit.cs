@@ -1,8 +1,9 @@
+using IAM.Shared.Domain;
 using IAM.Shared.Ids;
 
 namespace IAM.Domain.Base;
 
-public class Audit
+public class Audit : IBaseEntity
 {
     public AuditId Id { get; set; } = AuditId.New();
     public UserId? UserId { get; set; }

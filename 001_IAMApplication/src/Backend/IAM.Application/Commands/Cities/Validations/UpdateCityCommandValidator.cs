@@ -1,6 +1,5 @@
 using FluentValidation;
 using IAM.Application.Commands.Cities.Commands;
-using IAM.Application.Commands.EducationLevel.Commands;
 using IAM.Application.Commands.EmailNotifications.Commands;
 using Microsoft.Extensions.Localization;
 

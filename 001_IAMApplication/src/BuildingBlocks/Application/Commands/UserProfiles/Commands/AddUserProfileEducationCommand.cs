@@ -1,4 +1,3 @@
-using IAM.Domain.Entities;
 using IAM.Shared.Base;
 using IAM.Shared.Ids;
 using IAM.Shared.Interfaces;

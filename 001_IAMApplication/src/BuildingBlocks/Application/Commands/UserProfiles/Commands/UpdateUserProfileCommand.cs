@@ -1,4 +1,3 @@
-using IAM.Domain.Entities;
 using IAM.Shared.Base;
 using IAM.Shared.Enums;
 using IAM.Shared.Ids;

@@ -1,7 +1,6 @@
 using IAM.Application.Commands.Technicals.Commands;
 using IAM.Application.Dto;
 using IAM.Application.Interfaces;
-using IAM.Application.Mappers;
 using IAM.Domain.Domains;
 using IAM.Shared.Base;
 using IAM.Shared.Ids;

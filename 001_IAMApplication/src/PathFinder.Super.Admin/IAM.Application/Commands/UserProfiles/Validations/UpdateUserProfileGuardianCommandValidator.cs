@@ -32,7 +32,7 @@ public class UpdateUserProfileGuardianCommandValidator : AbstractValidator<Updat
 
         RuleFor(x => x.NationalId).NotNull().WithMessage(localizer["IsRequired"])
            .Must(s => s != null && !s.Value.IsNullOrEmpty()).WithMessage(localizer["IsRequired"])
-           .Must(s => s == null || s.Value.NationalIdCheck() != -1).WithMessage(localizer["IsNotValidNationalId"]);
+           .Must(s => s == null || s.Value.NationalIdCheck() != NationIdType.Invalid).WithMessage(localizer["IsNotValidNationalId"]);
         RuleFor(x => x.EmailAddress).Must(s => s != null && !s.Value.IsNullOrEmpty()).WithMessage(localizer["IsRequired"])
             .NotNull().WithMessage(localizer["IsRequired"]);
         RuleFor(x => x.Mobile1).Must(s => s != null && !s.Value.IsNullOrEmpty()).WithMessage(localizer["IsRequired"])

@@ -1,0 +1,10 @@
+using IAM.Domain.Domains;
+
+namespace IAM.Application.Dto;
+
+public class ProjectTypeDto : BaseDto<ProjectTypeDto, ProjectType>
+{
+    public Guid Id { get; set; }
+    public string Name { get; set; }
+    public bool IsActive { get; set; } = true;
+}

@@ -1,0 +1,17 @@
+// Stand-in for the maker's AppAny.Quartz.EntityFrameworkCore.Migrations package (not served): the QRTZ_CRON_TRIGGERS row as the compiled EF model maps it.
+namespace AppAny.Quartz.EntityFrameworkCore.Migrations;
+
+public class QuartzCronTrigger
+{
+    public string SchedulerName { get; set; }
+
+    public string TriggerName { get; set; }
+
+    public string TriggerGroup { get; set; }
+
+    public string CronExpression { get; set; }
+
+    public string TimeZoneId { get; set; }
+
+    public QuartzTrigger Trigger { get; set; }
+}
