@@ -2,7 +2,6 @@ using FluentEmail.Core;
 using IAM.Application;
 using IAM.Application.Dto;
 using IAM.Application.Persistence.Queries;
-using IAM.Application.ViewModels;
 using IAM.Domain.Domains;
 using IAM.Shared.Base;
 using IAM.Shared.Interfaces;

@@ -1,7 +1,6 @@
 using IAM.Application;
 using IAM.Application.Dto;
 using IAM.Application.Persistence.Queries;
-using IAM.Application.ViewModels;
 using IAM.Domain.Domains;
 using IAM.Shared.Base;
 using IAM.Shared.Interfaces;

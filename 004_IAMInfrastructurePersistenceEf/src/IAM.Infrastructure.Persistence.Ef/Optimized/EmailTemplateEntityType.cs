@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Reflection;
 using IAM.Domain.Domains;
-using IAM.Domain.Shared.Enums;
-using IAM.Domain.Shared.Repositories;
 using IAM.Infrastructure.Persistence.Ef.Converters.IdsConverters;
 using IAM.Shared.Enums;
 using IAM.Shared.Ids;
 using IAM.Shared.Models;
-using IAM.Shared.Payloads;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;

@@ -11,6 +11,10 @@ public class UserIdentityDto : BaseDto<UserIdentityDto, UserIdentity>
 {
     public string Id { get; set; }
     public string Name { get; set; }
+    public string FullName { get; set; }
+    public string FullNameAlt { get; set; }
+    public string NationalId { get; set; }
+    public bool HasProfilePhoto { get; set; }
     public string UserName { get; set; }
     public string Email { get; set; }
     public bool EmailConfirmed { get; set; }

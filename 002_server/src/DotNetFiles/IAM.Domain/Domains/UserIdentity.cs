@@ -17,6 +17,10 @@ public class UserIdentity:IdentityUser<string>, IBaseEntity
     public UserProfileId? UserProfileId { get; set; }
     private readonly List<UserProfile> _userProfiles = new ();
     public IReadOnlyCollection<UserProfile> UserProfiles => _userProfiles.ToList();
+    public string FullName => _userProfiles.FirstOrDefault(s => s.Id == UserProfileId) is { } p ? $"{p.FirstName} {p.FatherName} {p.FamilyName}".Trim() : null;
+    public string FullNameAlt => _userProfiles.FirstOrDefault(s => s.Id == UserProfileId) is { } p ? $"{p.FirstNameEn} {p.FatherNameEn} {p.FamilyNameEn}".Trim() : null;
+    public string NationalId => _userProfiles.FirstOrDefault(s => s.Id == UserProfileId)?.NationalId?.Value;
+    public string ProfilePhoto => _userProfiles.FirstOrDefault(s => s.Id == UserProfileId)?.Avatar;
     #endregion
     #region Claims
     public virtual ICollection<UserIdentityUserClaim> Claims { get; set; }

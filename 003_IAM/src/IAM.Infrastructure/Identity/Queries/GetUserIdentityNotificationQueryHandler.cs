@@ -1,7 +1,6 @@
 using IAM.Application;
 using IAM.Application.Dto;
 using IAM.Application.Interfaces;
-using IAM.Application.Persistence.Commands;
 using IAM.Application.Persistence.Queries;
 using IAM.Domain.Domains;
 using IAM.Shared.Base;

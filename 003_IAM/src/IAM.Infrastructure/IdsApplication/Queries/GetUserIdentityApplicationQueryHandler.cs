@@ -1,13 +1,10 @@
 using IAM.Application;
 using IAM.Application.Dto;
 using IAM.Application.Interfaces;
-using IAM.Application.Persistence.Commands;
 using IAM.Application.Persistence.Queries;
 using IAM.Application.Specifications;
 using IAM.Domain.Domains;
 using IAM.Shared.Base;
-using IAM.Shared.Base.Errors;
-using IAM.Shared.Errors;
 using IAM.Shared.Extensions;
 using IAM.Shared.Ids;
 using IAM.Shared.Interfaces;
@@ -71,7 +68,7 @@ namespace IAM.Infrastructure.Persistence.Queries
                     {
                         var userIdentityApplicationContainerDto = new UserIdentityApplicationContainerDto
                         {
-                            Id = (Guid)d.Id
+                            Id = d.Id.Value
                         };
                         userIdentityApplicationContainerDto.Name = cult.ToLower() == "ar" ? d.Name : d.NameAlt ?? d.Name;
                         userIdentityApplicationContainerDto.Roles = d.IdsApplicationRoleContainers.Select(x =>

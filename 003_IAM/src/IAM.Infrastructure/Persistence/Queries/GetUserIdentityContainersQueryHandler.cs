@@ -14,9 +14,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using LazyCache;
 using IAM.Application.Interfaces;
-using IAM.Application.Persistence.Commands;
-using IAM.Shared.Base.Errors;
-using IAM.Shared.Errors;
 using IAM.Shared.Extensions;
 using IAM.Shared.Ids;
 using Microsoft.IdentityModel.Logging;
@@ -52,7 +49,7 @@ namespace IAM.Infrastructure.Persistence.Queries
             {
                 var userIdentityApplicationDto = new UserIdentityDto
                 {
-                    Id = Guid.Parse(user.Id.ToString()),
+                    Id = user.Id,
                     FullName = user.FullName,
                     FullNameAlt = user.FullNameAlt,
                     UserName = user.UserName,

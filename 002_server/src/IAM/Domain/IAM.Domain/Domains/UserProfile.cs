@@ -129,6 +129,13 @@ public class UserProfile : BaseEntity
         return Result.Fail<UserProfileGuardian>(Error.NotFound("Guardian"));
     }
 
+    public Result RemoveGuardian()
+    {
+        UserProfileGuardian = null;
+        UserProfileGuardianId = null;
+        return Result.Ok();
+    }
+
     #region Education
 
     private readonly List<UserProfileEducation> _userProfileEducations = new();

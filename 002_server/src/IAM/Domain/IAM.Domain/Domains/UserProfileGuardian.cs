@@ -42,6 +42,7 @@ public class UserProfileGuardian : IBaseEntity
 
     public UserProfileGuardianId Id { get; private set; }
     public UserProfileId UserProfileId { get; private set; }
+    public UserProfile? UserProfile { get; private set; }
     public string FirstName { get; set; }
     public string FatherName { get; set; }
     public string FamilyName { get; set; }

@@ -6,4 +6,5 @@ namespace IAM.Domain.Domains;
 public class IdsAuthorization :
     OpenIddictEntityFrameworkCoreAuthorization<long, IdsApplication, IdsToken>, IBaseEntity
 {
+    public long? ApplicationId { get; set; }
 }

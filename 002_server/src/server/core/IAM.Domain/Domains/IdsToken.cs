@@ -6,4 +6,6 @@ namespace IAM.Domain.Domains;
 public class IdsToken :
     OpenIddictEntityFrameworkCoreToken<long, IdsApplication, IdsAuthorization>, IBaseEntity
 {
+    public long? ApplicationId { get; set; }
+    public long? AuthorizationId { get; set; }
 }

@@ -2,7 +2,6 @@ using IAM.Domain.Domains;
 using IAM.Infrastructure.Persistence.Ef.Converters.IdsConverters;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using IAM.Shared.Utilities;
 
 namespace IAM.Infrastructure.Persistence.Ef.Mapping;
 

@@ -38,7 +38,7 @@ internal class CityEntityType
             concurrencyToken: false,
             valueConverter: new CityIdConverter(),
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var isActive = runtimeEntityType.AddProperty(
@@ -60,7 +60,7 @@ internal class CityEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var name = runtimeEntityType.AddProperty(
@@ -82,7 +82,7 @@ internal class CityEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var nameAlt = runtimeEntityType.AddProperty(
@@ -104,7 +104,7 @@ internal class CityEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var regionId = runtimeEntityType.AddProperty(
@@ -126,7 +126,7 @@ internal class CityEntityType
             concurrencyToken: false,
             valueConverter: new RegionIdConverter(),
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var key = runtimeEntityType.AddKey(

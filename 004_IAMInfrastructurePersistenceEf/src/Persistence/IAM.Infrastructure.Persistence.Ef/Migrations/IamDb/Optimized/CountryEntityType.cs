@@ -37,7 +37,7 @@ internal class CountryEntityType
             concurrencyToken: false,
             valueConverter: new CountryIdConverter(),
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var isActive = runtimeEntityType.AddProperty(
@@ -59,7 +59,7 @@ internal class CountryEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var isNational = runtimeEntityType.AddProperty(
@@ -81,7 +81,7 @@ internal class CountryEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var name = runtimeEntityType.AddProperty(
@@ -103,7 +103,7 @@ internal class CountryEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var nameAlt = runtimeEntityType.AddProperty(
@@ -125,7 +125,7 @@ internal class CountryEntityType
             concurrencyToken: false,
             valueConverter: null,
             valueComparer: null,
-            keyComparer: null,
+            keyValueComparer: null,
             providerValueComparer: null);
 
         var key = runtimeEntityType.AddKey(
