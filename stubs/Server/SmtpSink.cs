@@ -89,6 +89,10 @@ public class SmtpSink(Store store, IConfiguration config, ILogger<SmtpSink> logg
         catch (Exception e) when (e is IOException or OperationCanceledException or SocketException)
         {
         }
+        catch (Exception e)
+        {
+            logger.LogWarning(e, "SMTP sink: connection dropped");
+        }
     }
 
     // "FROM:<a@b> SIZE=1" -> "a@b"
@@ -107,16 +111,21 @@ public class SmtpSink(Store store, IConfiguration config, ILogger<SmtpSink> logg
         var value = Regex.Replace(m.Groups[1].Value.TrimEnd('\r'), @"\?=\s+=\?", "?==?");
         return Regex.Replace(value, @"=\?([^?]+)\?([BbQq])\?([^?]*)\?=", w =>
         {
-            var enc = Encoding.GetEncoding(w.Groups[1].Value);
-            var text = w.Groups[3].Value;
-            if (w.Groups[2].Value is "B" or "b") return enc.GetString(Convert.FromBase64String(text));
-            var bytes = new List<byte>();
-            for (var i = 0; i < text.Length; i++)
-            {
-                if (text[i] == '=' && i + 2 < text.Length) { bytes.Add(Convert.ToByte(text.Substring(i + 1, 2), 16)); i += 2; }
-                else bytes.Add((byte)(text[i] == '_' ? ' ' : text[i]));
-            }
-            return enc.GetString(bytes.ToArray());
+            try { return Decode(w); } catch (Exception) { return w.Value; } // unknown charset or bad data: leave as is
         });
+    }
+
+    private static string Decode(Match w)
+    {
+        var enc = Encoding.GetEncoding(w.Groups[1].Value);
+        var text = w.Groups[3].Value;
+        if (w.Groups[2].Value is "B" or "b") return enc.GetString(Convert.FromBase64String(text));
+        var bytes = new List<byte>();
+        for (var i = 0; i < text.Length; i++)
+        {
+            if (text[i] == '=' && i + 2 < text.Length) { bytes.Add(Convert.ToByte(text.Substring(i + 1, 2), 16)); i += 2; }
+            else bytes.Add((byte)(text[i] == '_' ? ' ' : text[i]));
+        }
+        return enc.GetString(bytes.ToArray());
     }
 }
