@@ -45,6 +45,7 @@ builder.Services.AddMediatR(cfg =>
     cfg.AddOpenBehavior(typeof(PerformanceBehaviour<,>));
 });
 builder.Services.AddValidatorsFromAssembly(typeof(ApplicationServicesExtension).Assembly);
+TypeAdapterConfig.GlobalSettings.Default.MapToConstructor(true);
 TypeAdapterConfig.GlobalSettings.Scan(typeof(ApplicationServicesExtension).Assembly);
 MapStronglyTypedIds(TypeAdapterConfig.GlobalSettings);
 
@@ -111,9 +112,12 @@ static void MapId<TId, TValue>(TypeAdapterConfig config)
 {
     var id = Expression.Parameter(typeof(TId));
     config.NewConfig<TId, TValue>().MapWith(Expression.Lambda<Func<TId, TValue>>(Expression.Property(id, "Value"), id));
+    // an empty value (the DTO of a new item) gets a new id, where the id type makes them
     var value = Expression.Parameter(typeof(TValue));
-    config.NewConfig<TValue, TId>().MapWith(Expression.Lambda<Func<TValue, TId>>(
-        Expression.New(typeof(TId).GetConstructor(new[] { typeof(TValue) })!, value), value));
+    Expression create = Expression.New(typeof(TId).GetConstructor(new[] { typeof(TValue) })!, value);
+    if (typeof(TId).GetMethod("New") is { } newId)
+        create = Expression.Condition(Expression.Equal(value, Expression.Default(typeof(TValue))), Expression.Call(newId), create);
+    config.NewConfig<TValue, TId>().MapWith(Expression.Lambda<Func<TValue, TId>>(create, value));
 }
 
 public partial class Program { }

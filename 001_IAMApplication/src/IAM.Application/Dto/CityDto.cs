@@ -6,7 +6,6 @@ public class CityDto : BaseDto<CityDto, City>
 {
     public Guid Id { get; set; }
     public Guid RegionId { get; set; }
-    public RegionDto? Region { get; set; }
     public string Name { get; set; }
     public string? NameAlt { get; set; }
     public bool IsActive { get; set; }

@@ -9,5 +9,4 @@ public class CountryDto : BaseDto<CountryDto, Country>
     public string? NameAlt { get; set; }
     public bool IsActive { get; set; }
     public bool IsNational { get; set; }
-    public ICollection<RegionDto>? Regions { get; set; }
 }

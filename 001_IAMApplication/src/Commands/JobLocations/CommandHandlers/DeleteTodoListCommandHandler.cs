@@ -23,7 +23,7 @@ public class DeleteJobLocationCommandHandler : ICommandHandler<DeleteJobLocation
     public async Task<Result> Handle(DeleteJobLocationCommand request, CancellationToken cancellationToken)
     {
         var entity = request.Adapt<JobLocationDto>().ToEntity();
-        await _unitOfWork.JobLocations?.CreateAsync(entity, cancellationToken)!;
+        _unitOfWork.JobLocations?.Delete(entity);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
         _cache.Remove("JobLocation");
         

@@ -26,7 +26,7 @@ namespace IAM.Application.Commands.TechnicalLevels.CommandHandlers
         {
             var entity = request.Adapt<TechnicalLevelDto>().ToEntity();
 
-            await _unitOfWork.TechnicalLevels?.CreateAsync(entity, cancellationToken)!;
+            _unitOfWork.TechnicalLevels?.Delete(entity);
             await _unitOfWork.SaveChangesAsync(cancellationToken);
 
             _cache.Remove("TechnicalLevel");

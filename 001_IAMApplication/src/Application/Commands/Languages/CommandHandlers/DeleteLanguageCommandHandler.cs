@@ -31,7 +31,7 @@ namespace IAM.Application.Commands.Languages.CommandHandlers
         {
             var newLanguage = request.Adapt<LanguageDto>();
             var entity = newLanguage.ToEntity();
-            await _unitOfWork.Languages.CreateAsync(entity, cancellationToken);
+            _unitOfWork.Languages.Delete(entity);
             await _unitOfWork.SaveChangesAsync(cancellationToken);
             _cache.Remove("Language");
             return Result.Ok(request.Id);

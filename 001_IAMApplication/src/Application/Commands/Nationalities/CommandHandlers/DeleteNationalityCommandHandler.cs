@@ -59,7 +59,7 @@ namespace IAM.Application.Commands.Nationalities.CommandHandlers
         {
             var newNationality = request.Adapt<NationalityDto>();
             var entity = newNationality.ToEntity();
-            await _unitOfWork.Nationalities.CreateAsync(entity, cancellationToken);
+            _unitOfWork.Nationalities.Delete(entity);
             await _unitOfWork.SaveChangesAsync(cancellationToken);
             _cache.Remove("Nationality");
             return Result.Ok(request.Id);

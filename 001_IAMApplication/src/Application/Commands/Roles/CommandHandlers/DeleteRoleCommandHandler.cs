@@ -33,7 +33,7 @@ public class DeleteRoleCommandHandler : ICommandHandler<DeleteRoleCommand>
             return Result.Fail(Error.Invalid(_localizer["RoleId"]));
         }
 
-        var entity = await _unitOfWork.Roles.GetByIdAsync(request.Id);
+        var entity = await _unitOfWork.Roles.GetByIdAsync(request.Id.Value);
 
         if (entity is null)
         {

@@ -26,7 +26,7 @@ public class DeleteCountryCommandHandler : IAM.Shared.Interfaces.ICommandHandler
     {
         var entity = request.Adapt<CountryDto>().ToEntity();
 
-        await _unitOfWork.Countries?.CreateAsync(entity, cancellationToken);
+        _unitOfWork.Countries?.Delete(entity);
 
         await _unitOfWork.SaveChangesAsync(cancellationToken);
 

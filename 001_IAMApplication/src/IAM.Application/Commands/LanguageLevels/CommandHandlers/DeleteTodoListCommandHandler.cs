@@ -24,7 +24,7 @@ public class DeleteLanguageLevelCommandHandler : ICommandHandler<DeleteLanguageL
     public async Task<Result> Handle(DeleteLanguageLevelCommand request, CancellationToken cancellationToken)
     {
         var entity = request.Adapt<LanguageLevelDto>().ToEntity();
-        await _unitOfWork.LanguageLevels?.CreateAsync(entity, cancellationToken)!;
+        _unitOfWork.LanguageLevels?.Delete(entity);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
         _cache.Remove("LanguageLevel");
 

@@ -31,7 +31,7 @@ public class DeleteEducationalEntityCommandHandler : ICommandHandler<DeleteEduca
     public async Task<Result> Handle(DeleteEducationalEntityCommand request, CancellationToken cancellationToken)
     {
         var item = request.Adapt<EducationalEntityDto>().ToEntity();
-        await _unitOfWork.EducationalEntities.CreateAsync(item, cancellationToken);
+        _unitOfWork.EducationalEntities.Delete(item);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
 
         _cache.Remove(nameof(EducationalEntity));

@@ -31,7 +31,7 @@ public class DeleteEducationLevelCommandHandler : ICommandHandler<DeleteEducatio
     public async Task<Result> Handle(DeleteEducationLevelCommand request, CancellationToken cancellationToken)
     {
         var item = request.Adapt<EducationLevelDto>().ToEntity();
-        await _unitOfWork.EducationLevels.CreateAsync(item, cancellationToken);
+        _unitOfWork.EducationLevels.Delete(item);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
 
         _cache.Remove(nameof(EducationLevel));

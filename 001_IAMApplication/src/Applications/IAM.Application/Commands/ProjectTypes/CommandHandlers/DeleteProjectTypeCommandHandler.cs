@@ -23,7 +23,7 @@ public class DeleteProjectTypeCommandHandler : ICommandHandler<DeleteProjectType
     public async Task<Result> Handle(DeleteProjectTypeCommand request, CancellationToken cancellationToken)
     {
         var entity = request.Adapt<ProjectTypeDto>().ToEntity();
-        await _unitOfWork.ProjectTypes?.CreateAsync(entity, cancellationToken);
+        _unitOfWork.ProjectTypes?.Delete(entity);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
         _cache.Remove("ProjectType");
         return Result.Ok(request.Id);

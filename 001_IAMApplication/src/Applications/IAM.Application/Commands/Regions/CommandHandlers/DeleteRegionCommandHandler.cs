@@ -23,7 +23,7 @@ public class DeleteRegionCommandHandler : ICommandHandler<DeleteRegionCommand>
     public async Task<Result> Handle(DeleteRegionCommand request, CancellationToken cancellationToken)
     {
         var entity = request.Adapt<RegionDto>().ToEntity();
-        await _unitOfWork.Regions?.CreateAsync(entity, cancellationToken);
+        _unitOfWork.Regions?.Delete(entity);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
         _cache.Remove("Region");
         return Result.Ok(request.Id);

@@ -25,7 +25,7 @@ public class DeleteTechnicalCommandHandler : ICommandHandler<DeleteTechnicalComm
     public async Task<Result> Handle(DeleteTechnicalCommand request, CancellationToken cancellationToken)
     {
         var entity = request.Adapt<TechnicalDto>().ToEntity();
-        await _unitOfWork.Technicals?.CreateAsync(entity, cancellationToken);
+        _unitOfWork.Technicals?.Delete(entity);
         await _unitOfWork.SaveChangesAsync(cancellationToken);
         _cache.Remove("Technical");
         return Result.Ok(request.Id);
