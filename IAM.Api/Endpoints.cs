@@ -26,6 +26,7 @@ using IAM.Shared.Extensions;
 using IAM.Shared.Ids;
 using IAM.Shared.Interfaces.ValidationErrors;
 using MediatR;
+using Newtonsoft.Json;
 
 namespace IAM.Api;
 
@@ -58,7 +59,7 @@ public static class Endpoints
         // EmailConfirmation
         app.Command<ResendEmailConfirmationCommand>();
         // EmailNotification
-        app.Command<SendEmailNotificationCommand>();
+        app.MapPost("/api/SendEmailNotification", (Guid? batchId, Guid? emailNotificationId, ISender s) => s.Send(batchId != null ? new SendEmailNotificationCommand(batchId.Value) : new SendEmailNotificationCommand(new EmailNotificationId(emailNotificationId!.Value))).ToHttp());
         // EmailNotificationByEmails
         app.Command<CreateEmailNotificationByEmailsCommand>();
         // EmailNotificationByGroups
@@ -97,7 +98,7 @@ public static class Endpoints
         // SelectedContainer
         app.Command<SetSelectedContainerCommand>();
         // SmsNotification
-        app.Command<SendSmsNotificationCommand>();
+        app.MapPost("/api/SendSmsNotification", (Guid? batchId, Guid? smsNotificationId, ISender s) => s.Send(batchId != null ? new SendSmsNotificationCommand(batchId.Value) : new SendSmsNotificationCommand(new SmsNotificationId(smsNotificationId!.Value))).ToHttp());
         // SmsNotificationByGroups
         app.Command<CreateSmsNotificationByGroupsCommand>();
         // SmsNotificationByMobiles
@@ -197,9 +198,10 @@ public static class Endpoints
         app.MapGet("/api/GetUserProfileStatus", (HttpContext c, int? page, int? pageCount, ISender s) => s.Send(new GetUserProfileStatusQuery(new GetUserProfilesSpecification(new UserId(c.User.GetUserId()), true, true), page, pageCount)).ToHttp());
     }
 
+    // the command is read with Json.NET, as the ids' converters and the commands' constructors expect
     private static void Command<T>(this WebApplication app) where T : IBaseRequest =>
-        app.MapPost("/api/" + typeof(T).Name[..^"Command".Length],
-            async (T command, ISender sender) => ToHttp(await sender.Send(command)));
+        app.MapPost("/api/" + typeof(T).Name[..^"Command".Length], async (HttpRequest request, ISender sender) =>
+            ToHttp(await sender.Send(JsonConvert.DeserializeObject<T>(await new StreamReader(request.Body).ReadToEndAsync())!)));
 
     private static async Task<IResult> ToHttp<T>(this Task<T> response) => ToHttp(await response);
 

@@ -1,4 +1,5 @@
 using System.Linq.Expressions;
+using System.Text.Json.Serialization;
 using BT.Logger.Abstraction;
 using FluentValidation;
 using IAM.Api;
@@ -45,10 +46,11 @@ builder.Services.AddMediatR(cfg =>
     cfg.AddOpenBehavior(typeof(PerformanceBehaviour<,>));
 });
 builder.Services.AddValidatorsFromAssembly(typeof(ApplicationServicesExtension).Assembly);
-TypeAdapterConfig.GlobalSettings.Default.MapToConstructor(true);
+TypeAdapterConfig.GlobalSettings.Default.MapToConstructor(true).PreserveReference(true);
 TypeAdapterConfig.GlobalSettings.Scan(typeof(ApplicationServicesExtension).Assembly);
 MapStronglyTypedIds(TypeAdapterConfig.GlobalSettings);
 
+builder.Services.ConfigureHttpJsonOptions(options => options.SerializerOptions.ReferenceHandler = ReferenceHandler.IgnoreCycles);
 builder.Services.AddHttpContextAccessor();
 builder.Services.AddMemoryCache();
 builder.Services.AddLazyCache();
@@ -104,8 +106,24 @@ app.Run();
 static void MapStronglyTypedIds(TypeAdapterConfig config)
 {
     var map = ((Action<TypeAdapterConfig>)MapId<Guid, Guid>).Method.GetGenericMethodDefinition();
+    var mapNullable = ((Action<TypeAdapterConfig>)MapNullableId<Guid, Guid?>).Method.GetGenericMethodDefinition();
     foreach (var id in typeof(UserProfileId).Assembly.GetTypes().Where(t => t.Namespace == typeof(UserProfileId).Namespace && t.IsValueType))
-        map.MakeGenericMethod(id, id.GetProperty("Value")!.PropertyType).Invoke(null, new object[] { config });
+    {
+        var valueType = id.GetProperty("Value")!.PropertyType;
+        map.MakeGenericMethod(id, valueType).Invoke(null, new object[] { config });
+        // the string ids (UserId) are GUID strings: their nullable DTO value is a Guid?
+        mapNullable.MakeGenericMethod(id, typeof(Nullable<>).MakeGenericType(valueType == typeof(string) ? typeof(Guid) : valueType))
+            .Invoke(null, new object[] { config });
+    }
+}
+
+static void MapNullableId<TId, TValue>(TypeAdapterConfig config) where TId : struct
+{
+    var id = Expression.Parameter(typeof(TId?));
+    Expression value = Expression.Property(Expression.Property(id, "Value"), "Value");
+    if (value.Type == typeof(string)) value = Expression.Call(typeof(Guid).GetMethod(nameof(Guid.Parse), new[] { typeof(string) })!, value);
+    config.NewConfig<TId?, TValue>().MapWith(Expression.Lambda<Func<TId?, TValue>>(Expression.Condition(Expression.Property(id, "HasValue"),
+        Expression.Convert(value, typeof(TValue)), Expression.Constant(null, typeof(TValue))), id));
 }
 
 static void MapId<TId, TValue>(TypeAdapterConfig config)

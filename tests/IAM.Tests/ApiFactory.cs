@@ -1,4 +1,5 @@
 using System.Net.Http.Json;
+using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using MySqlConnector;
@@ -51,4 +52,40 @@ public static class ApiCalls
 
     public static Task<HttpResponseMessage> Post(this HttpClient client, string name, object body) =>
         client.PostAsJsonAsync("/api/" + name, body);
+
+    public static async Task<T> Ok<T>(this Task<HttpResponseMessage> call)
+    {
+        var response = await call;
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        return (await response.Content.ReadFromJsonAsync<T>())!;
+    }
+
+    public static async Task Ok(this Task<HttpResponseMessage> call)
+    {
+        var response = await call;
+        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+    }
+
+    public static Task<JsonArray> List(this HttpClient client, string url) => client.GetAsync(url).Ok<JsonArray>();
+
+    /// <summary>A valid Saudi national id (ten digits, Luhn check digit) that no test used before</summary>
+    public static string NewNationalId()
+    {
+        var digits = "1" + Random.Shared.NextInt64(10_000_000, 99_999_999) + "0";
+        var sum = digits.Take(9).Select((c, i) => i % 2 == 1 ? c - '0' : (c - '0') * 2 > 9 ? (c - '0') * 2 - 9 : (c - '0') * 2).Sum();
+        return digits[..9] + (10 - sum % 10) % 10;
+    }
+
+    public record User(string Id, string NationalId, string Email, string Password);
+
+    public static async Task<User> RegisterUser(this ApiFactory api)
+    {
+        var nationalId = NewNationalId();
+        var email = $"u{nationalId}@academy.example";
+        var id = await api.CreateClient().Post("RegisterUser", new
+        {
+            firstName = "محمد", nationalId, email, phoneNumber = "0551234567", password = "Passw0rd!x", birthDate = "2000-01-01"
+        }).Ok<string>();
+        return new User(id, nationalId, email, "Passw0rd!x");
+    }
 }

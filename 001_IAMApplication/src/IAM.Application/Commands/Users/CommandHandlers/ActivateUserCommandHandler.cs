@@ -50,6 +50,7 @@ public class
 
             userIdentity.LockoutEnabled = false;
             userIdentity.LockoutEnd = null;
+            _unitOfWork.Users.Update(userIdentity);
             await _unitOfWork.SaveChangesAsync();
 
             return Result.Ok();

@@ -48,6 +48,7 @@ public class
 
             userIdentity.LockoutEnabled = true;
             userIdentity.LockoutEnd = DateTimeOffset.Now.AddYears(100);
+            _unitOfWork.Users.Update(userIdentity);
             await _unitOfWork.SaveChangesAsync();
 
             return Result.Ok();

@@ -1,0 +1,76 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using IAM.Domain.Domains;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace IAM.Tests;
+
+[Collection("api")]
+public class UserTests(ApiFactory api)
+{
+    [Fact]
+    public async Task A_registered_user_has_a_profile_and_the_portal_container_and_national_id_and_email_stay_unique()
+    {
+        var user = await api.RegisterUser();
+        var other = await api.RegisterUser();
+
+        var read = (await api.CreateClient().List($"/api/GetUserIdentity/{user.Id}")).Single()!;
+        Assert.Equal(user.Email, read["email"]!.ToString());
+        Assert.Equal(user.NationalId, read["userProfiles"]![0]!["nationalId"]!.ToString());
+        Assert.NotEqual(other.Id, user.Id);
+
+        var containers = await api.As(user.Id).List("/api/GetUserIdentityContainers");
+        Assert.NotEmpty(containers!);
+
+        var sameNationalId = await api.CreateClient().Post("RegisterUser", new
+            { firstName = "أحمد", nationalId = user.NationalId, email = "x" + user.Email, phoneNumber = "0551234567", password = "Passw0rd!x", birthDate = "2000-01-01" });
+        var sameEmail = await api.CreateClient().Post("RegisterUser", new
+            { firstName = "أحمد", nationalId = ApiCalls.NewNationalId(), email = user.Email, phoneNumber = "0551234567", password = "Passw0rd!x", birthDate = "2000-01-01" });
+        Assert.Equal(HttpStatusCode.BadRequest, sameNationalId.StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, sameEmail.StatusCode);
+    }
+
+    [Fact]
+    public async Task A_created_user_is_updated_deactivated_and_activated()
+    {
+        var client = api.CreateClient();
+        var email = $"admin{Guid.NewGuid():N}@academy.example";
+        var id = await client.Post("CreateUser", new { name = "Admin", email, phoneNumber = "0551234567", password = "Passw0rd!x", roles = Array.Empty<string>() }).Ok<string>();
+
+        var newEmail = "new" + email;
+        await client.Post("UpdateUser", new { id, name = "Admin", email = newEmail, contact = "0559999999", roles = Array.Empty<string>() }).Ok<string>();
+        await client.Post("DeactivateUser", new { id }).Ok();
+        var deactivated = (await client.List($"/api/GetUserIdentity/{id}")).Single()!;
+        await client.Post("ActivateUser", new { id }).Ok();
+        var activated = (await client.List($"/api/GetUserIdentity/{id}")).Single()!;
+
+        Assert.Equal(newEmail, deactivated["email"]!.ToString());
+        Assert.False(deactivated["isActive"]!.GetValue<bool>());
+        Assert.True(activated["isActive"]!.GetValue<bool>());
+        var taken = await client.Post("UpdateUser", new { id, name = "Admin", email = (await api.RegisterUser()).Email, contact = "0559999999", roles = Array.Empty<string>() });
+        Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
+    }
+
+    [Fact]
+    public async Task A_forgotten_password_is_mailed_and_the_mailed_code_resets_it()
+    {
+        var user = await api.RegisterUser();
+        var client = api.CreateClient();
+
+        await client.Post("ForgetPassword", new { nationalId = new { value = user.NationalId } }).Ok<string>();
+
+        var mail = (await client.List("/api/GetEmailNotifications?pageCount=1000"))
+            .Single(n => n!["email"]!.ToString() == user.Email)!;
+        var code = Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "code=([^&\"]+)").Groups[1].Value;
+        var wrong = await client.Post("ResetPassword", new { nationalId = new { value = user.NationalId }, code = "AAAA", password = "N3wPassw0rd!" });
+        await client.Post("ResetPassword", new { nationalId = new { value = user.NationalId }, code = Uri.UnescapeDataString(code), password = "N3wPassw0rd!" }).Ok<string>();
+
+        Assert.Equal(HttpStatusCode.BadRequest, wrong.StatusCode);
+        using var scope = api.Services.CreateScope();
+        var users = scope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
+        Assert.True(await users.CheckPasswordAsync((await users.FindByIdAsync(user.Id))!, "N3wPassw0rd!"));
+    }
+}
