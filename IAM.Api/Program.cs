@@ -46,7 +46,7 @@ builder.Services.AddMediatR(cfg =>
     cfg.AddOpenBehavior(typeof(PerformanceBehaviour<,>));
 });
 builder.Services.AddValidatorsFromAssembly(typeof(ApplicationServicesExtension).Assembly);
-TypeAdapterConfig.GlobalSettings.Default.MapToConstructor(true).PreserveReference(true);
+TypeAdapterConfig.GlobalSettings.Default.MapToConstructor(true).PreserveReference(true).MaxDepth(4);
 TypeAdapterConfig.GlobalSettings.Scan(typeof(ApplicationServicesExtension).Assembly);
 MapStronglyTypedIds(TypeAdapterConfig.GlobalSettings);
 

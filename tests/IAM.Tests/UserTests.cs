@@ -73,4 +73,40 @@ public class UserTests(ApiFactory api)
         var users = scope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
         Assert.True(await users.CheckPasswordAsync((await users.FindByIdAsync(user.Id))!, "N3wPassw0rd!"));
     }
+
+    [Fact]
+    public async Task Confirmation_mail_is_not_sent_again_to_a_confirmed_or_unknown_email()
+    {
+        var client = api.CreateClient();
+
+        var confirmed = await client.Post("ResendEmailConfirmation", new { email = (await api.RegisterUser()).Email });
+        var unknown = await client.Post("ResendEmailConfirmation", new { email = $"nobody{Guid.NewGuid():N}@academy.example" });
+
+        Assert.Equal(HttpStatusCode.BadRequest, confirmed.StatusCode);
+        Assert.Contains("AlreadyEmail", await confirmed.Content.ReadAsStringAsync());
+        Assert.Contains("NotFound", await unknown.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task The_signed_in_user_selects_a_container_of_an_application()
+    {
+        var user = await api.RegisterUser();
+        var client = api.As(user.Id);
+        var container = (await client.List("/api/GetUserIdentityContainers")).Single()!;
+        var read = (await client.List($"/api/GetUserIdentity/{user.Id}")).Single()!;
+        var containerId = read["containers"]![0]!["id"]!.ToString();
+        var applicationId = read["containers"]![0]!["idsApplicationId"]!.GetValue<long>();
+
+        await client.Post("SetSelectedContainer", new { id = user.Id, idsContainerId = containerId, idsApplicationId = applicationId }).Ok();
+        var updated = await client.Post("UpdateUserIdentitySelectedContainer", new { userId = user.Id, idsApplicationId = applicationId, idsContainerId = containerId }).Ok<long>();
+        var applications = await client.List("/api/GetUserIdentityApplication");
+        var portal = await client.List("/api/GetIdsApplication?query=Portal");
+        var notMine = await client.Post("UpdateUserIdentitySelectedContainer", new { userId = user.Id, idsApplicationId = applicationId, idsContainerId = Guid.NewGuid() });
+
+        Assert.NotNull(container);
+        Assert.Equal(applicationId, updated);
+        Assert.NotEmpty(applications);
+        Assert.Equal("applications_portal", portal.Single()!["clientId"]!.ToString());
+        Assert.Equal(HttpStatusCode.BadRequest, notMine.StatusCode);
+    }
 }

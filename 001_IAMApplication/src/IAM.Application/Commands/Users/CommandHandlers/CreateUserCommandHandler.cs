@@ -48,7 +48,8 @@ public class CreateUserCommandHandler : ICommandHandler<CreateUserCommand, UserI
                 EmailConfirmed = false,
                 NormalizedEmail = request.Email.ToUpper(),
                 NormalizedUserName = request.Email.ToUpper(),
-                PhoneNumberConfirmed = false
+                PhoneNumberConfirmed = false,
+                SecurityStamp = Guid.NewGuid().ToString()
             };
 
             userIdentity.PasswordHash = passwordHasher.HashPassword(userIdentity, request.Password);
