@@ -11,7 +11,7 @@ using Microsoft.Extensions.Options;
 namespace IAM.Api.Stubs;
 
 public class HeaderAuthenticationHandler(IOptionsMonitor<AuthenticationSchemeOptions> options, ILoggerFactory logger,
-    UrlEncoder encoder, UserManager<UserIdentity> userManager)
+    UrlEncoder encoder, IServiceScopeFactory scopes)
     : AuthenticationHandler<AuthenticationSchemeOptions>(options, logger, encoder)
 {
     public const string SchemeName = "Header";
@@ -22,7 +22,9 @@ public class HeaderAuthenticationHandler(IOptionsMonitor<AuthenticationSchemeOpt
         if (!Request.Headers.TryGetValue(HeaderName, out var userId) || string.IsNullOrEmpty(userId))
             return AuthenticateResult.NoResult();
 
-        var user = await userManager.FindByIdAsync(userId!);
+        // a scope of its own: the request's DbContext (and the CurrentUserResolver it takes) is made after sign-in
+        using var scope = scopes.CreateScope();
+        var user = await scope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>().FindByIdAsync(userId!);
         if (user is null)
             return AuthenticateResult.Fail("Unknown user");
 
