@@ -17,7 +17,8 @@ public class ApiFactory : WebApplicationFactory<Program>
     public string ConnectionString => Server + "Database=" + Database + ";";
 
     protected override void ConfigureWebHost(IWebHostBuilder builder) =>
-        builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
+        builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString)
+            .UseSetting("SmsOptions:BaseUrl", "http://127.0.0.1:5100");
 
     public async Task<T> Scalar<T>(string sql)
     {
@@ -68,10 +69,10 @@ public static class ApiCalls
 
     public static Task<JsonArray> List(this HttpClient client, string url) => client.GetAsync(url).Ok<JsonArray>();
 
-    /// <summary>A valid Saudi national id (ten digits, Luhn check digit) that no test used before</summary>
-    public static string NewNationalId()
+    /// <summary>A valid Saudi national id (ten digits, Luhn check digit; '2' first for a resident's) that no test used before</summary>
+    public static string NewNationalId(char first = '1')
     {
-        var digits = "1" + Random.Shared.NextInt64(10_000_000, 99_999_999) + "0";
+        var digits = first + Random.Shared.NextInt64(10_000_000, 99_999_999) + "0";
         var sum = digits.Take(9).Select((c, i) => i % 2 == 1 ? c - '0' : (c - '0') * 2 > 9 ? (c - '0') * 2 - 9 : (c - '0') * 2).Sum();
         return digits[..9] + (10 - sum % 10) % 10;
     }

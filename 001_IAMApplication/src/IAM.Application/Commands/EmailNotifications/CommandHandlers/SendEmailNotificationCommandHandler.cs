@@ -67,12 +67,13 @@ public class SendEmailNotificationCommandHandler : ICommandHandler<SendEmailNoti
             {
                 if (request.BatchId != Guid.Empty)
                 {
-                    var emails = await _unitOfWork.EmailNotifications.GetAllAsync(s => s.NotificationBatchId == request.BatchId, true);
+                    var emails = (await _unitOfWork.EmailNotifications.GetAllAsync(s => s.NotificationBatchId == request.BatchId, true)).ToList();
 
                     var failed = new List<string>();
 
                     foreach (var email in emails)
                     {
+                        _fluentEmail.Data.ToAddresses.Clear();
                         var notification = await _fluentEmail.To(email.Email).Subject(email.EmailSubject).Body(email.EmailBody, true).SendAsync();
 
                         if (notification.Successful)

@@ -61,7 +61,7 @@ namespace IAM.Application.Commands.SmsNotifications.CommandHandlers
             }
             else if (request.BatchId != null && request.BatchId != Guid.Empty)
             {
-                var notifications = await _unitOfWork.SmsNotifications.GetAllAsync(s => s.NotificationBatchId == request.BatchId, true);
+                var notifications = (await _unitOfWork.SmsNotifications.GetAllAsync(s => s.NotificationBatchId == request.BatchId, true)).ToList();
                 var failed = new List<string>();
 
                 foreach (var sms in notifications)
@@ -86,7 +86,7 @@ namespace IAM.Application.Commands.SmsNotifications.CommandHandlers
                 if (failed.Any())
                     return Result.Fail<List<string>>(Error.Invalid(string.Join(",", failed)));
 
-                return Result.Ok<List<string>>(null);
+                return Result.Ok(notifications.Select(s => s.PhoneNumber).ToList());
             }
 
             return Result.Fail<List<string>>(Error.Invalid("SmsNotification"));

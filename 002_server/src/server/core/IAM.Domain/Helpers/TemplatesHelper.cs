@@ -5,6 +5,7 @@ public class TemplatesHelper
 	public const string Date = "$$date$$";
 	public const string DateTime = "$$dateTime$$";
 	public const string Time = "$$time$$";
+	public const string Code = "$$code$$";
 
-	public static readonly string[] ArgsList = { Date, DateTime, Time };
+	public static readonly string[] ArgsList = { Date, DateTime, Time, Code };
 }
