@@ -72,7 +72,7 @@ public static class ApiCalls
     /// <summary>A valid Saudi national id (ten digits, Luhn check digit; '2' first for a resident's) that no test used before</summary>
     public static string NewNationalId(char first = '1')
     {
-        var digits = first + Random.Shared.NextInt64(10_000_000, 99_999_999) + "0";
+        var digits = $"{first}{Random.Shared.NextInt64(10_000_000, 99_999_999)}0";
         var sum = digits.Take(9).Select((c, i) => i % 2 == 1 ? c - '0' : (c - '0') * 2 > 9 ? (c - '0') * 2 - 9 : (c - '0') * 2).Sum();
         return digits[..9] + (10 - sum % 10) % 10;
     }

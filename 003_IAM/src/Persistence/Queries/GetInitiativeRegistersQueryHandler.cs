@@ -30,7 +30,7 @@ public class GetInitiativeRegistersQueryHandler : IQueryHandler<GetInitiativeReg
             .FindWithSpecificationPattern(request.Specification)
             .Skip(((request.Page ?? 1) - 1) * (request.PageCount ?? 10))
             .Take(request.PageCount ?? 10)
-            .ProjectToType<InitiativeRegisterDto>().ToList();
+            .ToList().Adapt<List<InitiativeRegisterDto>>();
 
 
 

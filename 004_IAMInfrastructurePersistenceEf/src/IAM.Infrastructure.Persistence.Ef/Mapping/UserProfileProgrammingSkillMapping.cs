@@ -35,7 +35,7 @@ namespace IAM.Infrastructure.Persistence.Ef.Mapping
             builder.HasOne(s => s.UserProfile)
                 .WithMany(s => s.UserProfileProgrammingSkills)
                 .HasForeignKey(s => s.UserProfileId)
-                .OnDelete(DeleteBehavior.Restrict);
+                .OnDelete(DeleteBehavior.Cascade);
 
             builder.Property(x => x.UserProfileId)
                 .HasConversion(new IdsConverters.UserProfileIdConverter());

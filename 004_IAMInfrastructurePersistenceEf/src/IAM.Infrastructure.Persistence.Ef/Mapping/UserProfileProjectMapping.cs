@@ -44,7 +44,7 @@ namespace IAM.Infrastructure.Persistence.Ef.Mapping
             builder.HasOne(s => s.UserProfile)
                 .WithMany(s => s.UserProfileProjects)
                 .HasForeignKey(s => s.UserProfileId)
-                .OnDelete(DeleteBehavior.Restrict);
+                .OnDelete(DeleteBehavior.Cascade);
 
             builder.Property(x => x.UserProfileId)
                 .HasConversion(new IdsConverters.UserProfileIdConverter());
