@@ -64,7 +64,9 @@ public class UserTests(ApiFactory api)
 
         var mail = (await client.List("/api/GetEmailNotifications?pageCount=1000"))
             .Single(n => n!["email"]!.ToString() == user.Email)!;
-        var code = Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "code=([^&\"]+)").Groups[1].Value;
+        var link = Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "href=\"([^\"]+)\"").Groups[1].Value;
+        var code = Regex.Match(link, "code=([^&]+)").Groups[1].Value;
+        await client.GetAsync(link).Ok();
         var wrong = await client.Post("ResetPassword", new { nationalId = new { value = user.NationalId }, code = "AAAA", password = "N3wPassw0rd!" });
         await client.Post("ResetPassword", new { nationalId = new { value = user.NationalId }, code = Uri.UnescapeDataString(code), password = "N3wPassw0rd!" }).Ok<string>();
 
