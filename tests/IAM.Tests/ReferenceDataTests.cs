@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 
 namespace IAM.Tests;
@@ -25,8 +24,8 @@ public class ReferenceDataTests(ApiFactory api)
         var first = await Create(client, entity, new { name = "Alpha " + token, nameAlt = "ألفا", isActive = true });
         var second = await Create(client, entity, new { name = "Beta " + token, nameAlt = "بيتا", isActive = true });
 
-        await Ok(await client.Post("Update" + entity, new { id = first, name = "Gamma " + token, nameAlt = "جاما", isActive = true }));
-        await Ok(await client.Post("Delete" + entity, new { id = second }));
+        await client.Post("Update" + entity, new { id = first, name = "Gamma " + token, nameAlt = "جاما", isActive = true }).Ok();
+        await client.Post("Delete" + entity, new { id = second }).Ok();
 
         var names = await Names(client, $"/api/Get{entity}?query={token}&pageCount=50");
         Assert.Equal(new[] { "Gamma " + token }, names);
@@ -45,9 +44,9 @@ public class ReferenceDataTests(ApiFactory api)
         var city = await Create(client, "City", new { regionId = region, name = "City " + token, nameAlt = "مدينة", isActive = true });
         var other = await Create(client, "City", new { regionId = region, name = "Other " + token, nameAlt = "أخرى", isActive = true });
 
-        await Ok(await client.Post("UpdateCity", new { id = city, regionId = region, name = "Town " + token, nameAlt = "بلدة", isActive = true }));
-        await Ok(await client.Post("DeleteCity", new { id = other }));
-        await Ok(await client.Post("UpdateRegion", new { id = region, countryId = country, name = "Province " + token, nameAlt = "إقليم", isActive = true }));
+        await client.Post("UpdateCity", new { id = city, regionId = region, name = "Town " + token, nameAlt = "بلدة", isActive = true }).Ok();
+        await client.Post("DeleteCity", new { id = other }).Ok();
+        await client.Post("UpdateRegion", new { id = region, countryId = country, name = "Province " + token, nameAlt = "إقليم", isActive = true }).Ok();
 
         Assert.Equal(new[] { "Town " + token }, await Names(client, $"/api/GetCity?query={token}"));
         Assert.Equal(new[] { "Province " + token }, await Names(client, $"/api/GetRegion?query={token}"));
@@ -62,9 +61,9 @@ public class ReferenceDataTests(ApiFactory api)
         var name = "role" + Guid.NewGuid().ToString("N")[..8];
         var id = await Create(client, "Role", new { name, normalizedName = name.ToUpper(), concurrencyStamp = Guid.NewGuid().ToString() });
 
-        await Ok(await client.Post("UpdateRole", new { id, name = name + "x", normalizedName = (name + "x").ToUpper(), concurrencyStamp = Guid.NewGuid().ToString() }));
+        await client.Post("UpdateRole", new { id, name = name + "x", normalizedName = (name + "x").ToUpper(), concurrencyStamp = Guid.NewGuid().ToString() }).Ok();
         Assert.Equal(new[] { name + "x" }, await Names(client, $"/api/GetRole?query={name}"));
-        await Ok(await client.Post("DeleteRole", new { id }));
+        await client.Post("DeleteRole", new { id }).Ok();
         Assert.Empty(await Names(client, $"/api/GetRole?query={name}"));
     }
 
@@ -75,26 +74,15 @@ public class ReferenceDataTests(ApiFactory api)
         var active = await Create(client, "Nationality", new { name = "Active", nameAlt = "فعال", isActive = true });
         var inactive = await Create(client, "Nationality", new { name = "Inactive", nameAlt = "غير", isActive = false });
 
-        var ids = (await client.GetFromJsonAsync<JsonArray>("/api/GetLookup/Nationality?pageCount=1000"))!
+        var ids = (await client.List("/api/GetLookup/Nationality?pageCount=1000"))
             .Select(i => i!["id"]!.ToString()).ToList();
         Assert.Contains(active, ids);
         Assert.DoesNotContain(inactive, ids);
     }
 
-    private static async Task Ok(HttpResponseMessage response) =>
-        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+    private static async Task<string> Create(HttpClient client, string entity, object body) =>
+        (await client.Post("Create" + entity, body).Ok<JsonNode>()).ToString();
 
-    private static async Task<string> Create(HttpClient client, string entity, object body)
-    {
-        var response = await client.Post("Create" + entity, body);
-        Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
-        return (await response.Content.ReadFromJsonAsync<JsonNode>())!.ToString();
-    }
-
-    private static async Task<string[]> Names(HttpClient client, string url)
-    {
-        var response = await client.GetAsync(url);
-        await Ok(response);
-        return (await response.Content.ReadFromJsonAsync<JsonArray>())!.Select(i => i!["name"]!.ToString()).ToArray();
-    }
+    private static async Task<string[]> Names(HttpClient client, string url) =>
+        (await client.List(url)).Select(i => i!["name"]!.ToString()).ToArray();
 }
