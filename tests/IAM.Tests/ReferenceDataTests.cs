@@ -60,11 +60,14 @@ public class ReferenceDataTests(ApiFactory api)
         var client = api.CreateClient();
         var name = "role" + Guid.NewGuid().ToString("N")[..8];
         var id = await Create(client, "Role", new { name, normalizedName = name.ToUpper(), concurrencyStamp = Guid.NewGuid().ToString() });
+        var other = await Create(client, "Role", new { name = name + "o", normalizedName = (name + "o").ToUpper(), concurrencyStamp = Guid.NewGuid().ToString() });
+        Assert.NotEqual(id, other);
+        Assert.DoesNotContain(Guid.Empty.ToString(), new[] { id, other });
 
         await client.Post("UpdateRole", new { id, name = name + "x", normalizedName = (name + "x").ToUpper(), concurrencyStamp = Guid.NewGuid().ToString() }).Ok();
-        Assert.Equal(new[] { name + "x" }, await Names(client, $"/api/GetRole?query={name}"));
+        Assert.Equal(new[] { name + "o", name + "x" }, (await Names(client, $"/api/GetRole?query={name}")).Order());
         await client.Post("DeleteRole", new { id }).Ok();
-        Assert.Empty(await Names(client, $"/api/GetRole?query={name}"));
+        Assert.Equal(new[] { name + "o" }, await Names(client, $"/api/GetRole?query={name}"));
     }
 
     [Fact]

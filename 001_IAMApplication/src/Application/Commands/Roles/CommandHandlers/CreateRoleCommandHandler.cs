@@ -26,6 +26,7 @@ public class CreateRoleCommandHandler : ICommandHandler<CreateRoleCommand, RoleI
 
     public async Task<Result<RoleId>> Handle(CreateRoleCommand request, CancellationToken cancellationToken)
     {
+        if (request.Id == Guid.Empty) request.Id = Guid.NewGuid();
         var entity = request.Adapt<UserIdentityRoleDto>().ToEntity();
 
         await _unitOfWork.Roles?.CreateAsync(entity, cancellationToken);
