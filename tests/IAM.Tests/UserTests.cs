@@ -37,7 +37,7 @@ public class UserTests(ApiFactory api)
     public async Task A_created_user_is_updated_deactivated_and_activated()
     {
         var client = api.CreateClient();
-        var email = $"admin{Guid.NewGuid():N}@academy.example";
+        var email = $"admin{Guid.NewGuid().ToString("N")[..12]}@academy.example";
         var id = await client.Post("CreateUser", new { name = "Admin", email, phoneNumber = "0551234567", password = "Passw0rd!x", roles = Array.Empty<string>() }).Ok<string>();
 
         var newEmail = "new" + email;
@@ -50,6 +50,7 @@ public class UserTests(ApiFactory api)
         Assert.Equal(newEmail, deactivated["email"]!.ToString());
         Assert.False(deactivated["isActive"]!.GetValue<bool>());
         Assert.True(activated["isActive"]!.GetValue<bool>());
+        await client.Post("ResendEmailConfirmation", new { email = newEmail }).Ok<string>();
         var taken = await client.Post("UpdateUser", new { id, name = "Admin", email = (await api.RegisterUser()).Email, contact = "0559999999", roles = Array.Empty<string>() });
         Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
     }
@@ -74,6 +75,21 @@ public class UserTests(ApiFactory api)
         using var scope = api.Services.CreateScope();
         var users = scope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
         Assert.True(await users.CheckPasswordAsync((await users.FindByIdAsync(user.Id))!, "N3wPassw0rd!"));
+    }
+
+    [Fact]
+    public async Task A_confirmation_mail_is_sent_and_its_link_confirms_the_email()
+    {
+        var client = api.CreateClient();
+        var email = $"teacher{Guid.NewGuid().ToString("N")[..12]}@school.example";
+        var id = await client.Post("CreateUser", new { name = "Teacher One", email, phoneNumber = "0509990000", password = "T3acher#Pass", roles = Array.Empty<string>() }).Ok<string>();
+
+        await client.Post("ResendEmailConfirmation", new { email }).Ok<string>();
+
+        var mail = (await client.List("/api/GetEmailNotifications?pageCount=1000")).Single(n => n!["email"]!.ToString() == email)!;
+        var link = Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "href=\"([^\"]+)\"").Groups[1].Value;
+        await client.GetAsync(link).Ok();
+        Assert.Equal(1, await api.Scalar<int>($"SELECT EmailConfirmed FROM UserIdentities WHERE Id = '{id}'"));
     }
 
     [Fact]

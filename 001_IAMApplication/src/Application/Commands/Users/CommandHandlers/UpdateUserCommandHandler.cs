@@ -44,6 +44,8 @@ namespace IAM.Application.Commands.Users.CommandHandlers
                     user.Email = request.Email;
                     user.EmailConfirmed = false;
                     user.UserName = request.Email;
+                    user.NormalizedEmail = request.Email.ToUpper();
+                    user.NormalizedUserName = request.Email.ToUpper();
                 }
                 if (user.PhoneNumber?.ToLower() != request.Contact.ToLower())
                 {

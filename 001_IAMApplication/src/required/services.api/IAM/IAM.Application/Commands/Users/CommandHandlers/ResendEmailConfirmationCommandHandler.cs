@@ -98,7 +98,7 @@ public class ResendEmailConfirmationCommandHandler : ICommandHandler<ResendEmail
 
                     if (callbackUrl != null)
                     {
-                        var res = await _notificationsApi.AddNotificationByEmails(new CreateEmailNotificationByEmailsCommand(new List<string> { user.Email }, Guid.Parse("ac1cbc73-d807-4f51-99cb-41f2678e3ac9"), Guid.NewGuid(), null, null, new Dictionary<string, string>() { { "$$code$$", HtmlEncoder.Default.Encode(callbackUrl) } }));
+                        var res = await _notificationsApi.AddNotificationByEmails(new CreateEmailNotificationByEmailsCommand(new List<string> { user.Email }, Guid.Parse("3f6d2b9a-51c4-4e0b-8a7e-c2d94e1f0b57"), Guid.NewGuid(), null, null, new Dictionary<string, string>() { { "$$code$$", HtmlEncoder.Default.Encode(callbackUrl) } }));
                         if (res.Success)
                         {
                             return Result.Ok<UserId>(new UserId(userId));
