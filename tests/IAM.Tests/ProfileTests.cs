@@ -2,9 +2,6 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using IAM.Domain.Domains;
-using IAM.Infrastructure.Persistence.Ef;
-using IAM.Shared.Ids;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace IAM.Tests;
 
@@ -24,6 +21,8 @@ public class ProfileTests(ApiFactory api)
             ["relationTypeId"] = places.RelationType, ["mobile"] = "0551234567"
         };
         var childId = await client.Post("AddUserProfile", child).Ok<string>();
+        var saudi = new Dictionary<string, object?>(child) { ["nationalityId"] = Nationality.SaudiArabia.Id.Value, ["nationalId"] = ApiCalls.NewNationalId() };
+        var saudiId = await client.Post("AddUserProfile", saudi).Ok<string>();
         var sameNationalId = await client.Post("AddUserProfile", child);
 
         child["id"] = childId; child["firstName"] = "نورة"; child["isSaudiMother"] = false; child["motherSaudiId"] = "";
@@ -45,6 +44,7 @@ public class ProfileTests(ApiFactory api)
         Assert.Equal("خالد", Profile(mainId)["firstName"]!.ToString());
         Assert.Equal("نورة", Profile(childId)["firstName"]!.ToString());
         Assert.Equal(nationalId, Profile(childId)["nationalId"]!.ToString());
+        Assert.Equal(saudi["nationalId"], Profile(saudiId)["nationalId"]!.ToString());
         var status = (await client.List("/api/GetUserProfileStatus")).Single(p => p!["userProfileId"]!.ToString() == mainId)!;
         Assert.Contains("personal", status["completedSections"]!.AsArray().Select(s => s!.ToString()));
         Assert.Equal(HttpStatusCode.BadRequest, sameNationalId.StatusCode);
@@ -178,7 +178,7 @@ public class ProfileTests(ApiFactory api)
         Assert.All(new[] { again, whenClosed, missing }, r => Assert.Equal(HttpStatusCode.BadRequest, r.StatusCode));
     }
 
-    private record Places(string Country, string Nationality, string City, Guid RelationType);
+    private record Places(string Country, string Nationality, string City, string RelationType);
 
     /// <summary>A newly registered user, signed in, with the id of the main profile and the reference data a profile names</summary>
     private async Task<(ApiCalls.User User, HttpClient Client, string ProfileId, Places Places)> SignedIn()
@@ -189,12 +189,8 @@ public class ProfileTests(ApiFactory api)
         var region = await client.Post("CreateRegion", new { countryId = country, name = "Region", nameAlt = "منطقة", isActive = true }).Ok<string>();
         var city = await client.Post("CreateCity", new { regionId = region, name = "City", nameAlt = "مدينة", isActive = true }).Ok<string>();
         var nationality = await client.Post("CreateNationality", new { name = "Nationality", nameAlt = "جنسية", isActive = true }).Ok<string>();
-        using var scope = api.Services.CreateScope();
-        var db = scope.ServiceProvider.GetRequiredService<ApplicationDbContext>();
-        var relationType = new RelationType("ابن", true, true, "Son") { Id = RelationTypeId.New() };
-        db.Add(relationType);
-        await db.SaveChangesAsync();
+        var relationType = (await client.List("/api/GetLookup/RelationType")).First()!["id"]!.ToString();
         var profileId = (await client.List("/api/GetUserProfile")).Single()!["id"]!.ToString();
-        return (user, client, profileId, new Places(country, nationality, city, relationType.Id.Value));
+        return (user, client, profileId, new Places(country, nationality, city, relationType));
     }
 }
