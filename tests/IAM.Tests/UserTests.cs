@@ -63,9 +63,7 @@ public class UserTests(ApiFactory api)
 
         await client.Post("ForgetPassword", new { nationalId = new { value = user.NationalId } }).Ok<string>();
 
-        var mail = (await client.List("/api/GetEmailNotifications?pageCount=1000"))
-            .Single(n => n!["email"]!.ToString() == user.Email)!;
-        var link = Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "href=\"([^\"]+)\"").Groups[1].Value;
+        var link = await MailedLink(client, user.Email);
         var code = Regex.Match(link, "code=([^&]+)").Groups[1].Value;
         await client.GetAsync(link).Ok();
         var wrong = await client.Post("ResetPassword", new { nationalId = new { value = user.NationalId }, code = "AAAA", password = "N3wPassw0rd!" });
@@ -86,8 +84,7 @@ public class UserTests(ApiFactory api)
 
         await client.Post("ResendEmailConfirmation", new { email }).Ok<string>();
 
-        var mail = (await client.List("/api/GetEmailNotifications?pageCount=1000")).Single(n => n!["email"]!.ToString() == email)!;
-        var link = Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "href=\"([^\"]+)\"").Groups[1].Value;
+        var link = await MailedLink(client, email);
         await client.GetAsync(link).Ok();
         Assert.Equal(1, await api.Scalar<int>($"SELECT EmailConfirmed FROM UserIdentities WHERE Id = '{id}'"));
     }
@@ -126,5 +123,12 @@ public class UserTests(ApiFactory api)
         Assert.NotEmpty(applications);
         Assert.Equal("applications_portal", portal.Single()!["clientId"]!.ToString());
         Assert.Equal(HttpStatusCode.BadRequest, notMine.StatusCode);
+    }
+
+    /// <summary>The link in the one e-mail notification made for the address</summary>
+    private static async Task<string> MailedLink(HttpClient client, string email)
+    {
+        var mail = (await client.List("/api/GetEmailNotifications?pageCount=1000")).Single(n => n!["email"]!.ToString() == email)!;
+        return Regex.Match(System.Net.WebUtility.HtmlDecode(mail["emailBody"]!.ToString()), "href=\"([^\"]+)\"").Groups[1].Value;
     }
 }
