@@ -31,7 +31,7 @@ namespace IAM.Application.Commands.Users.CommandHandlers
             {
                 if (request.UserId == Shared.Ids.UserId.Empty)
                     return Result.Fail<Shared.Ids.UserId>(ValidationErrors.Error.Invalid(string.Format(_sharedLocalizer["{0}Invalid"], _sharedLocalizer["UserId"].Value)));
-                var userWithThisEmail = _unitOfWork.Users.GetAll(true).FirstOrDefault(s => s.Email.ToLower() == request.Email);
+                var userWithThisEmail = _unitOfWork.Users.GetAll(true).FirstOrDefault(s => s.Email.ToLower() == request.Email.ToLower());
                 if (userWithThisEmail != null && userWithThisEmail.Id != request.UserId.Value)
                     return Result.Fail<Shared.Ids.UserId>(ValidationErrors.Error.Exist(string.Format(_sharedLocalizer["{0}Exist"], _sharedLocalizer["Email"].Value)));
                 var user = _unitOfWork.Users.GetAll(true).FirstOrDefault(s => s.Id == request.UserId.Value);
