@@ -40,8 +40,8 @@ public class CreateSmsNotificationByGroupsCommandHandler:ICommandHandler<CreateS
         var allMessageArgs = request.MessageArgs is not null
             ? globalArgs.ToList()
                 .Concat(request.MessageArgs.ToList())
-                .Distinct()
-                .ToDictionary(s => s.Key, d => d.Value)
+                .GroupBy(s => s.Key)
+                .ToDictionary(s => s.Key, d => d.Last().Value)
             : globalArgs;
         
         if (template.SmsMessageArgs.Count != 0 && !template.SmsMessageArgs.Any(s => allMessageArgs.Any(d => d.Key == s)))
@@ -62,6 +62,10 @@ public class CreateSmsNotificationByGroupsCommandHandler:ICommandHandler<CreateS
             {
                 var group = _unitOfWork.SmsGroups.FindWithSpecificationPattern(new GetSmsGroupsSpecification(new SmsGroupId(groupId)))
                     .FirstOrDefault();
+                if (group is null)
+                {
+                    return Result.Fail<Guid>(ValidationErrors.Error.NotFound(nameof(request.Groups)));
+                }
                 var users = group.SmsGroupMobiles.ToList();
                 
                 foreach (var user in users)
