@@ -34,8 +34,8 @@ public class CreateSmsNotificationByMobilesCommandHandler:ICommandHandler<Create
         var allMessageArgs = request.MessageArgs is not null
             ? globalArgs.ToList()
                 .Concat(request.MessageArgs.ToList())
-                .Distinct()
-                .ToDictionary(s => s.Key, d => d.Value)
+                .GroupBy(s => s.Key)
+                .ToDictionary(g => g.Key, g => g.Last().Value)
             : globalArgs;
         
         if (template is not null && template.SmsMessageArgs.Count!=0
