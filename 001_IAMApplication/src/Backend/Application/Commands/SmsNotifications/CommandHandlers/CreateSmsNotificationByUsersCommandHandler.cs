@@ -37,8 +37,8 @@ public class CreateSmsNotificationByUsersCommandHandler:ICommandHandler<CreateSm
         var allMessageArgs = request.MessageArgs is not null
             ? globalArgs.ToList()
                 .Concat(request.MessageArgs.ToList())
-                .Distinct()
-                .ToDictionary(s => s.Key, d => d.Value)
+                .GroupBy(s => s.Key)
+                .ToDictionary(g => g.Key, g => g.Last().Value)
             : globalArgs;
         
         if (template.SmsMessageArgs.Count != 0 && !template.SmsMessageArgs.Any(s => allMessageArgs.Any(d => d.Key == s)))
