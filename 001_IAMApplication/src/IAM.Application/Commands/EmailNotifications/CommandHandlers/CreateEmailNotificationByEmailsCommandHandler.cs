@@ -31,11 +31,11 @@ public class CreateEmailNotificationByEmailsCommandHandler : ICommandHandler<Cre
         var sharedArgs = _templateResolver.GetShared().Value;
 
         var allSubjectArgs = request.SubjectArgs != null
-            ? sharedArgs.ToList().Concat(request.SubjectArgs.ToList()).Distinct().ToList().ToDictionary(s => s.Key, d => d.Value)
+            ? sharedArgs.ToList().Concat(request.SubjectArgs.ToList()).GroupBy(s => s.Key).ToDictionary(g => g.Key, g => g.Last().Value)
             : sharedArgs;
 
         var allBodyArgs = request.BodyArgs != null
-            ? sharedArgs.ToList().Concat(request.BodyArgs.ToList()).Distinct().ToDictionary(s => s.Key, d => d.Value)
+            ? sharedArgs.ToList().Concat(request.BodyArgs.ToList()).GroupBy(s => s.Key).ToDictionary(g => g.Key, g => g.Last().Value)
             : sharedArgs;
 
         if (template != null && template.EmailSubjectArgs.Count != 0 &&
