@@ -35,11 +35,11 @@ public class CreateEmailNotificationByGroupsCommandHandler : ICommandHandler<Cre
         var sharedArgs = _templateResolver.GetShared().Value;
 
         var allSubjectArgs = request.SubjectArgs != null
-            ? sharedArgs.ToList().Concat(request.SubjectArgs.ToList()).Distinct().ToList().ToDictionary(s => s.Key, d => d.Value)
+            ? sharedArgs.ToList().Concat(request.SubjectArgs.ToList()).Distinct().ToList().GroupBy(s => s.Key).ToDictionary(g => g.Key, g => g.Last().Value)
             : sharedArgs;
 
         var allBodyArgs = request.BodyArgs != null
-            ? sharedArgs.ToList().Concat(request.BodyArgs.ToList()).Distinct().ToDictionary(s => s.Key, d => d.Value)
+            ? sharedArgs.ToList().Concat(request.BodyArgs.ToList()).Distinct().GroupBy(s => s.Key).ToDictionary(g => g.Key, g => g.Last().Value)
             : sharedArgs;
 
         if (template.EmailSubjectArgs.Count != 0 &&
@@ -60,7 +60,7 @@ public class CreateEmailNotificationByGroupsCommandHandler : ICommandHandler<Cre
             if (bodyResult.Failure) return Result.Fail<Guid>(ValidationErrors.Error.Invalid(nameof(EmailNotification.EmailBody)));
 
             foreach (var groupId in request.Groups)
-                foreach (var email in _unitOfWork.EmailGroups.FindWithSpecificationPattern(new GetEmailGroupsSpecification(new EmailGroupId(groupId))).FirstOrDefault()!.EmailGroupEmails.ToList())
+                foreach (var email in _unitOfWork.EmailGroups.FindWithSpecificationPattern(new GetEmailGroupsSpecification(new EmailGroupId(groupId))).FirstOrDefault()?.EmailGroupEmails.ToList() ?? new())
                 {
                     var send = EmailNotification.Create(email.Email, subjectResult.Value, bodyResult.Value, batchId, request.Schedule, default);
                     if (send.Success)
