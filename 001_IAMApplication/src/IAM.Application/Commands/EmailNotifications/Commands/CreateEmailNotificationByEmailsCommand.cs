@@ -32,8 +32,8 @@ public class CreateEmailNotificationByEmailsCommand : ICommand<Guid>
         EmailTemplateId = emailTemplateId;
         BatchId = batchId;
         Schedule = schedule;
-        SubjectArgs = subjectArgs;
-        BodyArgs = bodyArgs;
+        SubjectArgs = subjectArgs ?? new Dictionary<string, string>();
+        BodyArgs = bodyArgs ?? new Dictionary<string, string>();
     }
 
     public EmailTemplateId? EmailTemplateId { get; }
