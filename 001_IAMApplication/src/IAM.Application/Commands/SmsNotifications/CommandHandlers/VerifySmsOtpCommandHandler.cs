@@ -34,7 +34,7 @@ namespace IAM.Application.Commands.SmsNotifications.CommandHandlers
             if (failedCounter >= 3)
                 return Result.Fail(Error.Create(_sharedLocalizer["TooManyVerifications"]));
 
-            if (counter >= 3)
+            if (counter > 3)
                 return Result.Fail(Error.Create(_sharedLocalizer["TooManyRequest"]));
 
             if (code == null || request.Code != code)
