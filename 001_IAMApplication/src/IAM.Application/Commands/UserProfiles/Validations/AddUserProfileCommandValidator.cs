@@ -132,9 +132,9 @@ public class AddUserProfileCommandValidator : AbstractValidator<AddUserProfileCo
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["NationalId"]))
             .Must(s => s.NationalIdCheck() != NationIdType.Invalid)
-            .Must(s => s.NationalIdCheck() == NationIdType.Saudi).When(s => s.NationalityId == IAM.Domain.Domains.Nationality.SaudiArabia.Id)
+            .Must(s => s.NationalIdCheck() == NationIdType.Saudi).When(s => s.NationalityId == IAM.Domain.Domains.Nationality.SaudiArabia.Id, ApplyConditionTo.CurrentValidator)
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]))
-            .Must(s => s.NationalIdCheck() == NationIdType.NonSaudi).When(s => s.NationalityId != IAM.Domain.Domains.Nationality.SaudiArabia.Id)
+            .Must(s => s.NationalIdCheck() == NationIdType.NonSaudi).When(s => s.NationalityId != IAM.Domain.Domains.Nationality.SaudiArabia.Id, ApplyConditionTo.CurrentValidator)
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]));
                
         RuleFor(x => x.Health_ProblemDescription)
