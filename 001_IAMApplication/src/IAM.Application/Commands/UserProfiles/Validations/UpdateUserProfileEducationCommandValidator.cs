@@ -15,7 +15,6 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 		IStringLocalizer<SharedResource> sharedLocalizer,
 		IUnitOfWork unitOfWork)
 	{
-		EducationLevel? educationLevel = null;
 		RuleFor(x => x.Id)
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["Id"]))
 			.NotEqual(UserProfileEducationId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],
@@ -31,7 +30,9 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 		RuleFor(x => x.EducationLevelId)
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["EducationLevelId"]))
 			.NotEqual(EducationLevelId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],
-				sharedLocalizer["EducationLevelId"]));
+				sharedLocalizer["EducationLevelId"]))
+			.Must(id => id == EducationLevelId.Empty || GetEducationLevel(id, unitOfWork) != null)
+			.WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["EducationLevelId"]));
 		RuleFor(x => x.CountryId)
 			.NotNull()
 			.NotEmpty().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["CountryId"]))
@@ -39,8 +40,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["CountryId"]))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.Country == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.Country == UiOption.Required;
 			});
 		RuleFor(x => x.EducationalEntityId)
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],
@@ -49,8 +50,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["EducationalEntityId"]))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.EducationalEntity == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.EducationalEntity == UiOption.Required;
 			});
 		RuleFor(x => x.College)
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["College"]))
@@ -58,8 +59,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 			.MaximumLength(50).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["College"], 50))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.College == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.College == UiOption.Required;
 			});
 		RuleFor(x => x.EducationalEntityOther)
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],
@@ -70,8 +71,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["EducationalEntityOther"], 50))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.EducationalEntityOther == UiOption.Required &&
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.EducationalEntityOther == UiOption.Required &&
 				       x.EducationalEntityId == EducationalEntity.Other.Id;
 			});
 		RuleFor(x => x.Speciality)
@@ -83,8 +84,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["Speciality"], 50))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.Speciality == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.Speciality == UiOption.Required;
 			});
 		RuleFor(x => x.Grade)
 			.NotEmpty().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["Grade"]))
@@ -94,8 +95,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["Grade"], 100))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.Grade == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.Grade == UiOption.Required;
 			});
 		RuleFor(x => x.GradeOff)
 			.NotEmpty().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["GradeOff"]))
@@ -106,8 +107,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["GradeOff"], 100))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.GradeOff == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.GradeOff == UiOption.Required;
 			});
 		RuleFor(x => x.RegisterYear)
 			.NotEmpty()
@@ -116,8 +117,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 			.LessThanOrEqualTo(DateTime.Now.Year + 1).WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["RegisterYear"]))
 			.When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.RegisterYear == UiOption.Required;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.RegisterYear == UiOption.Required;
 			});
 		RuleFor(x => x.GraduationYear)
 			.NotNull()
@@ -132,8 +133,8 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
                 sharedLocalizer["GraduationYear"], DateTime.Now.Year + 1))
             .When(x =>
 			{
-				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
-				return educationLevel.GraduationYear == UiOption.Required && !x.StillStudying;
+				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				return educationLevel?.GraduationYear == UiOption.Required && !x.StillStudying;
 			});
 	}
 
