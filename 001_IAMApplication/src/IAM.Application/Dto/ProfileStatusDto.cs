@@ -81,7 +81,7 @@ public class ProfileStatusDto : BaseDto<ProfileStatusDto, UserProfile>
                     else
                         dist.MissingSections.Add("projects");
 
-                    if (!string.IsNullOrEmpty(src.FirstNameEn) || !string.IsNullOrEmpty(src.FatherNameEn) || !string.IsNullOrEmpty(src.FamilyNameEn))
+                    if (!string.IsNullOrEmpty(src.FirstNameEn) && !string.IsNullOrEmpty(src.FatherNameEn) && !string.IsNullOrEmpty(src.FamilyNameEn))
                         dist.CompletedSections.Add("personal");
                     else
                         dist.MissingSections.Add("personal");
