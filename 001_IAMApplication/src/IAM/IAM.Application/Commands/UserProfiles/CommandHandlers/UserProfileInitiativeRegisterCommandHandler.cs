@@ -70,6 +70,10 @@ public class UserProfileInitiativeRegisterCommandHandler : ICommandHandler<UserP
                 formSubmission = new FormSubmission(new FormTemplateId(formTemplateApi.Content.Id), request.Fill);
 
             }
+            else
+            {
+                return Result.Fail<InitiativeRegisterId>(Error.NotFound(_sharedLocalizer["Form"]));
+            }
         }
         else
         {
