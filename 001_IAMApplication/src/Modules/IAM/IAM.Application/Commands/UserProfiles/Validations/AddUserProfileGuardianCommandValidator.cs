@@ -29,7 +29,7 @@ public class AddUserProfileGuardianCommandValidator : AbstractValidator<AddUserP
         RuleFor(s => s.NationalId).NotNull().WithMessage(localizer["IsRequired"])
             .Must(s => s != null && !s.Value.IsNullOrEmpty())
             .WithMessage(localizer["IsRequired"])
-            .Must(s => s.Value.NationalIdCheck() != NationIdType.Invalid).WithMessage(localizer["IsNotValidNationalId"]);
+            .Must(s => s == null || s.Value.NationalIdCheck() != NationIdType.Invalid).WithMessage(localizer["IsNotValidNationalId"]);
 
         RuleFor(x => x.EmailAddress).Must(s => s != null && !s.Value.IsNullOrEmpty())
             .WithMessage(localizer["IsRequired"])
