@@ -64,7 +64,7 @@ public class ForgetPasswordCommandHandler : ICommandHandler<ForgetPasswordComman
 
     public async Task<Result<UserId>> Handle(ForgetPasswordCommand request, CancellationToken cancellationToken)
     {
-        var serviceScope = _serviceProvider.CreateScope();
+        using var serviceScope = _serviceProvider.CreateScope();
         _userManager = serviceScope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
         _notificationsApi = serviceScope.ServiceProvider.GetRequiredService<IEmailNotificationsApi>();
         _httpContextAccessor = serviceScope.ServiceProvider.GetRequiredService<IHttpContextAccessor>();
