@@ -118,7 +118,7 @@ public class RegisterUserCommandHandler : ICommandHandler<RegisterUserCommand, U
             _logger.LogError(ex, "RegisterUser");
             return Result.Fail<UserId>(Error.ServerError(ex, _sharedLocalizer["ServerError"]));
         }
-        return Result.Ok<UserId>(new UserId(newUserId));
+        return Result.Fail<UserId>(Error.Create(string.Format(_sharedLocalizer["{0}FailedPleaseTryAgain"], _sharedLocalizer["RegisterUser"]!)));
 
     }
 
