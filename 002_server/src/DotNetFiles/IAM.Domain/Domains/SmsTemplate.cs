@@ -57,7 +57,7 @@ public class SmsTemplate : IBaseEntity
                 return Result.Fail<string>(Error.Invalid("SmsMessageArgs"));
             }
         }
-        if (values.Count != listDistinct.Count)
+        if (values.Count != listDistinct.Count || listDistinct.Any(n => !values.ContainsKey(n)))
         {
             return Result.Fail<string>(Error.Invalid("Values"));
         }
