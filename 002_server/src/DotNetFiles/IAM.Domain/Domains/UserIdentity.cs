@@ -41,7 +41,6 @@ public class UserIdentity:IdentityUser<string>, IBaseEntity
     {
         _userIdentitySelectedContainers.RemoveAll(s =>
             s.IdsApplicationId == applicationId.Value
-            && s.IdsContainerId == containerId
         );
         _userIdentitySelectedContainers.Add(new UserIdentitySelectedContainer(Id,containerId,applicationId.Value));
     }
@@ -99,7 +98,7 @@ public class UserIdentity:IdentityUser<string>, IBaseEntity
     {
         var profile = _userProfiles.FirstOrDefault(s => s.Id==UserProfileId);
         if (profile is null)
-            return Result.Fail(Error.NotFound(UserProfileId.Value.ToString()));
+            return Result.Fail(Error.NotFound(UserProfileId?.Value.ToString() ?? string.Empty));
 
         profile.FatherName = fatherName;
         profile.FamilyName = familyName;
