@@ -49,7 +49,8 @@ public class EmailNotification : IBaseEntity
                     emailBody,
                     notificationBatchId,
                     schedule,
-                    userId
+                    userId,
+                    DateTimeOffset.Now
                 )
             );
         }
