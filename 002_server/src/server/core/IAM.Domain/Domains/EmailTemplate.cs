@@ -60,6 +60,9 @@ public class EmailTemplate : IBaseEntity
         if (values.Count != args.Count)
             Result.Fail<string>(Error.Invalid("Values"));
 
+        if (args.Any(arg => !values.ContainsKey(arg)))
+            return Result.Fail<string>(Error.Invalid("Values"));
+
         var subject = EmailSubject;
         foreach (var arg in args.OrderDescending())
             subject = subject.Replace(arg, values[arg]);
@@ -75,6 +78,9 @@ public class EmailTemplate : IBaseEntity
 
         if (values.Count != args.Count)
             Result.Fail<string>(Error.Invalid("Values"));
+
+        if (args.Any(arg => !values.ContainsKey(arg)))
+            return Result.Fail<string>(Error.Invalid("Values"));
 
         var body = EmailBody;
         foreach (var arg in args.OrderDescending())
