@@ -203,7 +203,7 @@ public class GetUserIdentityQueryHandler : IQueryHandler<GetUserIdentityQuery, P
             profileStatus.MissingSections.Add("technologies");
         }
     
-        if (!string.IsNullOrEmpty(src.FirstNameEn) || !string.IsNullOrEmpty(src.FatherNameEn) || !string.IsNullOrEmpty(src.FamilyNameEn))
+        if (!string.IsNullOrEmpty(src.FirstNameEn) && !string.IsNullOrEmpty(src.FatherNameEn) && !string.IsNullOrEmpty(src.FamilyNameEn))
         {
             profileStatus.CompletedSections.Add("personal");
         }
