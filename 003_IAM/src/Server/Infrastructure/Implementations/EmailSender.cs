@@ -17,7 +17,7 @@ public class EmailSender : IEmailSender
         return _fluentEmail
                 .To(email)
                 .Subject(subject)
-                .Body(htmlMessage, false)
+                .Body(htmlMessage, true)
                 .SendAsync();
     }
 }
