@@ -126,7 +126,7 @@ public class GetUserProfileQueryHandler : IQueryHandler<GetUserProfileQuery, Pag
         else
             result.MissingSections.Add("technologies");
 
-        if (!string.IsNullOrEmpty(src.FirstNameEn) || !string.IsNullOrEmpty(src.FatherNameEn) || !string.IsNullOrEmpty(src.FamilyNameEn))
+        if (!string.IsNullOrEmpty(src.FirstNameEn) && !string.IsNullOrEmpty(src.FatherNameEn) && !string.IsNullOrEmpty(src.FamilyNameEn))
             result.CompletedSections.Add("personal");
         else
             result.MissingSections.Add("personal");
