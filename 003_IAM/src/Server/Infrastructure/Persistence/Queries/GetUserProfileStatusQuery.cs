@@ -75,7 +75,7 @@ public class GetUserProfileStatusQueryHandler : IQueryHandler<GetUserProfileStat
                 else
                     result.MissingSections.Add("technologies");
 
-                if (!string.IsNullOrEmpty(src.FirstNameEn) || !string.IsNullOrEmpty(src.FatherNameEn) || !string.IsNullOrEmpty(src.FamilyNameEn))
+                if (!string.IsNullOrEmpty(src.FirstNameEn) && !string.IsNullOrEmpty(src.FatherNameEn) && !string.IsNullOrEmpty(src.FamilyNameEn))
                     result.CompletedSections.Add("personal");
                 else
                     result.MissingSections.Add("personal");
