@@ -109,7 +109,8 @@ public class ApplicationDbContext : IdentityDbContext<UserIdentity, UserIdentity
             s.Property(d => d.InitiativeRegisterId).HasConversion<InitiativeRegisterIdConverter>();
             s.Property(d => d.Fill).HasConversion(new QuestionAnswersListConverter(),
                 new ValueComparer<List<Shared.Models.QuestionAnswer>>((a, b) => JsonConvert.SerializeObject(a) == JsonConvert.SerializeObject(b),
-                    d => JsonConvert.SerializeObject(d).GetHashCode(), d => d));
+                    d => JsonConvert.SerializeObject(d).GetHashCode(),
+                    d => JsonConvert.DeserializeObject<List<Shared.Models.QuestionAnswer>>(JsonConvert.SerializeObject(d))!));
             s.ToTable("FormSubmissions");
         });
         builder.Entity<IdsApplication>(s =>
