@@ -32,7 +32,7 @@ public class AuditReadInterceptor : DbCommandInterceptor
         foreach (DbParameter t in command.Parameters)
         {
             Console.WriteLine();
-            Console.WriteLine(t.Value);
+            Console.WriteLine(t.ParameterName);
         }
     }
 }
