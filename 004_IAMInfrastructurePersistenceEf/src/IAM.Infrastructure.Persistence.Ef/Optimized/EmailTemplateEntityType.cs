@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using IAM.Domain.Domains;
 using IAM.Infrastructure.Persistence.Ef.Converters.IdsConverters;
@@ -6,6 +8,7 @@ using IAM.Shared.Enums;
 using IAM.Shared.Ids;
 using IAM.Shared.Models;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Metadata.Internal;
@@ -68,7 +71,8 @@ namespace IAM.Infrastructure.Persistence.Ef.Optimized
                 valueGenerated: ValueGenerated.Never,
                 beforeSaveBehavior: PropertySaveBehavior.Save,
                 afterSaveBehavior: PropertySaveBehavior.Save,
-                valueConverter: new ListStringConverter());
+                valueConverter: new ListStringConverter(),
+                valueComparer: CreateListComparer());
 
             var emailSubject = runtimeEntityType.AddProperty(
                 "EmailSubject",
@@ -94,7 +98,8 @@ namespace IAM.Infrastructure.Persistence.Ef.Optimized
                 valueGenerated: ValueGenerated.Never,
                 beforeSaveBehavior: PropertySaveBehavior.Save,
                 afterSaveBehavior: PropertySaveBehavior.Save,
-                valueConverter: new ListStringConverter());
+                valueConverter: new ListStringConverter(),
+                valueComparer: CreateListComparer());
 
             var key = runtimeEntityType.AddKey(
                 new[] { id });
@@ -116,5 +121,13 @@ namespace IAM.Infrastructure.Persistence.Ef.Optimized
         }
 
         static partial void Customize(RuntimeEntityType runtimeEntityType);
+
+        private static ValueComparer<List<string>> CreateListComparer()
+        {
+            return new ValueComparer<List<string>>(
+                (c1, c2) => c1 == null ? c2 == null : c2 != null && c1.SequenceEqual(c2),
+                c => c == null ? 0 : c.Aggregate(0, (a, v) => HashCode.Combine(a, v == null ? 0 : v.GetHashCode())),
+                c => c == null ? null : c.ToList());
+        }
     }
 }
