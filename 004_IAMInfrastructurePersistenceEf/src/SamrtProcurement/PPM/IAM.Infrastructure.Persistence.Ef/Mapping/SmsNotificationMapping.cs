@@ -21,7 +21,7 @@ public class SmsNotificationMapping : IEntityTypeConfiguration<SmsNotification>
         
         s.Property(x => x.Message)
             .IsRequired()
-            .HasMaxLength(50);
+            .HasMaxLength(50000);
         
         #endregion
 
