@@ -60,7 +60,7 @@ public class RegisterUserCommandHandler : ICommandHandler<RegisterUserCommand, U
         {
             return Result.Fail<UserId>(Error.Create(ErrorCode.RegisterUserClosedRegister, "register is closed"));
         }
-        var serviceScope = _serviceProvider.CreateScope();
+        using var serviceScope = _serviceProvider.CreateScope();
         _userManager = serviceScope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
 
         if (_unitOfWork.Users.FindWithSpecificationPattern(new GetUsersSpecification(new NationalId(request.NationalId), true)).Any())

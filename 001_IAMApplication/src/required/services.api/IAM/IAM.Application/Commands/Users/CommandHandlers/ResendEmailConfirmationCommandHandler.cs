@@ -61,7 +61,7 @@ public class ResendEmailConfirmationCommandHandler : ICommandHandler<ResendEmail
 
     public async Task<Result<UserId>> Handle(ResendEmailConfirmationCommand request, CancellationToken cancellationToken)
     {
-        var serviceScope = _serviceProvider.CreateScope();
+        using var serviceScope = _serviceProvider.CreateScope();
         _userManager = serviceScope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
         _notificationsApi = serviceScope.ServiceProvider.GetRequiredService<IEmailNotificationsApi>();
         _httpContextAccessor = serviceScope.ServiceProvider.GetRequiredService<IHttpContextAccessor>();

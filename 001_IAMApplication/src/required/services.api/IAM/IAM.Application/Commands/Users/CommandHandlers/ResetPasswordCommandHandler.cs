@@ -54,7 +54,7 @@ public class ResetPasswordCommandHandler : ICommandHandler<ResetPasswordCommand,
 
     public async Task<Result<UserId>> Handle(ResetPasswordCommand request, CancellationToken cancellationToken)
     {
-        var serviceScope = _serviceProvider.CreateScope();
+        using var serviceScope = _serviceProvider.CreateScope();
         _userManager = serviceScope.ServiceProvider.GetRequiredService<UserManager<UserIdentity>>();
         try
         {
