@@ -20,10 +20,10 @@ public class NotificationTests(ApiFactory api)
         return id;
     }
 
-    private async Task<Guid> SmsTemplate()
+    private async Task<Guid> SmsTemplate(string text = "Welcome")
     {
         var id = Guid.NewGuid();
-        await Sql($"INSERT INTO Noti_SmsTemplates VALUES ('{id}', 'Welcome {token}', 1, '[]')");
+        await Sql($"INSERT INTO Noti_SmsTemplates VALUES ('{id}', '{text} {token}', 1, '[]')");
         return id;
     }
 
@@ -109,6 +109,8 @@ public class NotificationTests(ApiFactory api)
         var unknownTemplate = await client.Post("CreateSmsNotificationByGroups", new { groups = new[] { group }, batchId = Guid.NewGuid(), emailTemplateId = Guid.NewGuid() });
         await client.Post("CreateSmsNotificationByGroups", new { groups = new[] { group }, batchId = groupBatch, emailTemplateId = template }).Ok<Guid>();
         await client.Post("CreateSmsNotificationByUsers", new { users, batchId = usersBatch, emailTemplateId = template }).Ok<Guid>();
+        var longText = await SmsTemplate("Your account on the academy portal is ready to use today");
+        await client.Post("CreateSmsNotificationByUsers", new { users, batchId = Guid.NewGuid(), emailTemplateId = longText }).Ok<Guid>();
         await Send(client, "Sms", $"batchId={groupBatch}").Ok();
         foreach (var id in (await api.Scalar<string>($"SELECT GROUP_CONCAT(Id) FROM Noti_SmsNotifications WHERE NotificationBatchId = '{usersBatch}'")).Split(','))
             await Send(client, "Sms", $"smsNotificationId={id}").Ok();
@@ -123,9 +125,9 @@ public class NotificationTests(ApiFactory api)
     public async Task An_otp_sent_by_sms_verifies_once_with_its_code_and_not_with_another()
     {
         var client = api.CreateClient();
-        string[] mobiles = [NewMobile(), NewMobile()];
+        string[] mobiles = [NewMobile(), NewMobile(), NewMobile()];
         var codes = new List<string>();
-        foreach (var mobile in mobiles)
+        foreach (var mobile in mobiles[..2].Concat(Enumerable.Repeat(mobiles[2], 3)))
         {
             var batch = await client.Post("CreateSmsOtp", new { mobile }).Ok<Guid>();
             await Send(client, "Sms", $"batchId={batch}").Ok();
@@ -137,6 +139,7 @@ public class NotificationTests(ApiFactory api)
         await client.Post("VerifySmsOtp", new { mobile = mobiles[0], code = codes[0] }).Ok();
         await client.Post("VerifySmsOtp", new { mobile = mobiles[1], code = codes[1] }).Ok();
         var again = await client.Post("VerifySmsOtp", new { mobile = mobiles[0], code = codes[0] });
+        await client.Post("VerifySmsOtp", new { mobile = mobiles[2], code = codes[4] }).Ok();
 
         Assert.NotEqual(codes[0], codes[1]);
         Assert.Equal(HttpStatusCode.BadRequest, wrong.StatusCode);

@@ -24,6 +24,7 @@ public class ProfileTests(ApiFactory api)
         var saudi = new Dictionary<string, object?>(child) { ["nationalityId"] = Nationality.SaudiArabia.Id.Value, ["nationalId"] = ApiCalls.NewNationalId() };
         var saudiId = await client.Post("AddUserProfile", saudi).Ok<string>();
         var sameNationalId = await client.Post("AddUserProfile", child);
+        var saudiWithResidentId = await client.Post("AddUserProfile", new Dictionary<string, object?>(saudi) { ["nationalId"] = ApiCalls.NewNationalId('2') });
 
         child["id"] = childId; child["firstName"] = "نورة"; child["isSaudiMother"] = false; child["motherSaudiId"] = "";
         await client.Post("UpdateUserProfile", child).Ok<string>();
@@ -48,6 +49,7 @@ public class ProfileTests(ApiFactory api)
         var status = (await client.List("/api/GetUserProfileStatus")).Single(p => p!["userProfileId"]!.ToString() == mainId)!;
         Assert.Contains("personal", status["completedSections"]!.AsArray().Select(s => s!.ToString()));
         Assert.Equal(HttpStatusCode.BadRequest, sameNationalId.StatusCode);
+        Assert.Equal(HttpStatusCode.BadRequest, saudiWithResidentId.StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, emptyId.StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, unknownCity.StatusCode);
     }
@@ -157,12 +159,13 @@ public class ProfileTests(ApiFactory api)
         await server.PostAsJsonAsync("/forms", new { id = form, title = "Registration" }).Ok();
         await server.PostAsJsonAsync("/initiatives/publishes", new { id = open, isRegistrationClosed = false }).Ok();
         await server.PostAsJsonAsync("/initiatives/publishes", new { id = closed, isRegistrationClosed = true }).Ok();
-        object Register(Guid publish) => new
+        object Register(Guid publish, Guid? formTemplateId = null) => new
         {
-            userId = user.Id, userProfileId = profileId, initiativePublishId = publish, formTemplateId = form,
+            userId = user.Id, userProfileId = profileId, initiativePublishId = publish, formTemplateId = formTemplateId ?? form,
             fill = new[] { new { questionId = Guid.NewGuid(), question = "Why?", answer = "To learn" } }
         };
 
+        var unknownForm = await client.Post("UserProfileInitiativeRegister", Register(open, Guid.NewGuid()));
         var id = await client.Post("UserProfileInitiativeRegister", Register(open)).Ok<string>();
         var again = await client.Post("UserProfileInitiativeRegister", Register(open));
         var whenClosed = await client.Post("UserProfileInitiativeRegister", Register(closed));
@@ -175,7 +178,7 @@ public class ProfileTests(ApiFactory api)
         Assert.Equal(submission["id"]!.ToString(), register["formSubmissionId"]!.ToString());
         Assert.Equal(form.ToString(), submission["formTemplateId"]!.ToString());
         Assert.Equal("To learn", submission["fill"]![0]!["answer"]!.ToString());
-        Assert.All(new[] { again, whenClosed, missing }, r => Assert.Equal(HttpStatusCode.BadRequest, r.StatusCode));
+        Assert.All(new[] { unknownForm, again, whenClosed, missing }, r => Assert.Equal(HttpStatusCode.BadRequest, r.StatusCode));
     }
 
     private record Places(string Country, string Nationality, string City, string RelationType);
