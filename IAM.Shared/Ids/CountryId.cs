@@ -30,7 +30,7 @@ namespace IAM.Shared.Ids
                 return value switch
                 {
                   (Guid g) => new CountryId(g),
-                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse((string) s, out var g) => new CountryId(g),
+                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse(s, out var g) => new CountryId(g),
                   _ => base.ConvertFrom(context, culture, value)
                 };
             }

@@ -29,7 +29,7 @@ namespace IAM.Shared.Ids
                 return value switch
                 {
                   (long g) => new IdsApplicationId(g),
-                  (string s) when !string.IsNullOrEmpty(s) && long.TryParse((string) s, out var g) => new IdsApplicationId(g),
+                  (string s) when !string.IsNullOrEmpty(s) && long.TryParse(s, out var g) => new IdsApplicationId(g),
                   _ => base.ConvertFrom(context, culture, value)
                 };
             }

@@ -30,7 +30,7 @@ namespace IAM.Shared.Ids
                 return value switch
                 {
                   (Guid g) => new InitiativeRegisterId(g),
-                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse((string) s, out var g) => new InitiativeRegisterId(g),
+                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse(s, out var g) => new InitiativeRegisterId(g),
                   _ => base.ConvertFrom(context, culture, value)
                 };
             }

@@ -30,7 +30,7 @@ namespace IAM.Shared.Ids
                 return value switch
                 {
                   (Guid g) => new SmsTemplateId(g),
-                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse((string) s, out var g) => new SmsTemplateId(g),
+                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse(s, out var g) => new SmsTemplateId(g),
                   _ => base.ConvertFrom(context, culture, value)
                 };
             }

@@ -30,7 +30,7 @@ namespace IAM.Shared.Ids
                 return value switch
                 {
                   (Guid g) => new UserProfileProjectId(g),
-                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse((string) s, out var g) => new UserProfileProjectId(g),
+                  (string s) when !string.IsNullOrEmpty(s) && Guid.TryParse(s, out var g) => new UserProfileProjectId(g),
                   _ => base.ConvertFrom(context, culture, value)
                 };
             }

@@ -22,7 +22,7 @@ public class RegisterUserCommandValidator : AbstractValidator<RegisterUserComman
             .NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["NationalId"]))
             .MinimumLength(10).WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"], sharedLocalizer["NationalId"], 10))
             .MaximumLength(10).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["NationalId"], 10))
-            .Must(s => (int)s.NationalIdCheck() != -1).WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]))
+            .Must(s => s.NationalIdCheck() != NationIdType.Invalid).WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]))
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]));
 
         RuleFor(x => x.Email)

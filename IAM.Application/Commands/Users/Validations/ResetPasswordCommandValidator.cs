@@ -13,7 +13,7 @@ public class ResetPasswordCommandValidator : AbstractValidator<ResetPasswordComm
     {
         RuleFor(x => x.NationalId)
         .NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["NationalId"]))
-            .Must(s => (int)s.Value.NationalIdCheck() != -1).WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]))
+            .Must(s => s.Value.NationalIdCheck() != NationIdType.Invalid).WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["NationalId"]))
             .When(x => x.NationalId != null, ApplyConditionTo.CurrentValidator);
 
         RuleFor(x => x.Code)
