@@ -3,6 +3,7 @@ using IAM.Application.Commands.UserProfiles.Commands;
 using IAM.Shared.Enums;
 using IAM.Shared.Extensions;
 using IAM.Shared.Ids;
+using IAM.Shared.Resources;
 using Microsoft.Extensions.Localization;
 
 
@@ -30,72 +31,72 @@ public class AddUserProfileCommandValidator : AbstractValidator<AddUserProfileCo
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["FirstName"]))
             .Matches("^[\u0621-\u064A\u0660-\u0669 ]+$")
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["FirstName"]))
-            .MinimumLength(2)
+            .MinimumLength(ValidationConstants.UserProfileFirstNameMinChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"],
-                sharedLocalizer["FirstName"], 2))
-            .MaximumLength(50)
+                sharedLocalizer["FirstName"], ValidationConstants.UserProfileFirstNameMinChar))
+            .MaximumLength(ValidationConstants.UserProfileFirstNameMaxChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"],
-                sharedLocalizer["FirstName"], 50));
+                sharedLocalizer["FirstName"], ValidationConstants.UserProfileFirstNameMaxChar));
 
         RuleFor(x => x.FatherName)
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["FatherName"]))
             .Matches("^[\u0621-\u064A\u0660-\u0669 ]+$")
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["FatherName"]))
-            .MinimumLength(2)
+            .MinimumLength(ValidationConstants.UserProfileFatherNameMinChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"],
-                sharedLocalizer["FatherName"], 2))
-            .MaximumLength(50)
+                sharedLocalizer["FatherName"], ValidationConstants.UserProfileFatherNameMinChar))
+            .MaximumLength(ValidationConstants.UserProfileFatherNameMaxChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"],
-                sharedLocalizer["FatherName"], 50));
+                sharedLocalizer["FatherName"], ValidationConstants.UserProfileFatherNameMaxChar));
 
         RuleFor(x => x.FamilyName)
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["FamilyName"]))
             .Matches("^[\u0621-\u064A\u0660-\u0669 ]+$")
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["FamilyName"]))
-            .MinimumLength(2)
+            .MinimumLength(ValidationConstants.UserProfileFamilyNameMinChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"],
-                sharedLocalizer["FamilyName"], 2))
-            .MaximumLength(50)
+                sharedLocalizer["FamilyName"], ValidationConstants.UserProfileFamilyNameMinChar))
+            .MaximumLength(ValidationConstants.UserProfileFamilyNameMaxChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"],
-                sharedLocalizer["FamilyName"], 50));
+                sharedLocalizer["FamilyName"], ValidationConstants.UserProfileFamilyNameMaxChar));
 
         RuleFor(x => x.FirstNameEn)
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["FirstNameEn"]))
             .Matches("^[A-Za-z\\s]*$")
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["FirstNameEn"]))
-            .MinimumLength(2)
+            .MinimumLength(ValidationConstants.UserProfileFirstNameEnMinChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"],
-                sharedLocalizer["FirstNameEn"], 2))
-            .MaximumLength(50)
+                sharedLocalizer["FirstNameEn"], ValidationConstants.UserProfileFirstNameEnMinChar))
+            .MaximumLength(ValidationConstants.UserProfileFirstNameEnMaxChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"],
-                sharedLocalizer["FirstNameEn"], 50));
+                sharedLocalizer["FirstNameEn"], ValidationConstants.UserProfileFirstNameEnMaxChar));
 
         RuleFor(x => x.FatherNameEn)
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],  sharedLocalizer["FatherNameEn"]))
             .Matches("^[A-Za-z\\s]*$")
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["FatherNameEn"]))
-            .MinimumLength(2)
+            .MinimumLength(ValidationConstants.UserProfileFatherNameEnMinChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"],
-                sharedLocalizer["FatherNameEn"], 2))
-            .MaximumLength(50)
+                sharedLocalizer["FatherNameEn"], ValidationConstants.UserProfileFatherNameEnMinChar))
+            .MaximumLength(ValidationConstants.UserProfileFatherNameEnMaxChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"],
-                sharedLocalizer["FatherNameEn"], 50));
+                sharedLocalizer["FatherNameEn"], ValidationConstants.UserProfileFatherNameEnMaxChar));
 
         RuleFor(x => x.FamilyNameEn)
             .NotEmpty()
             .WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["FamilyNameEn"]))
             .Matches("^[A-Za-z\\s]*$")
             .WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["FamilyNameEn"]))
-            .MinimumLength(2)
+            .MinimumLength(ValidationConstants.UserProfileFamilyNameEnMinChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooSmall.MinimumCharactersIs{1}"],
-                sharedLocalizer["FamilyNameEn"], 2))
-            .MaximumLength(50)
+                sharedLocalizer["FamilyNameEn"], ValidationConstants.UserProfileFamilyNameEnMinChar))
+            .MaximumLength(ValidationConstants.UserProfileFamilyNameEnMaxChar)
             .WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"],
-                sharedLocalizer["FamilyNameEn"], 50));
+                sharedLocalizer["FamilyNameEn"], ValidationConstants.UserProfileFamilyNameEnMaxChar));
         
 
         RuleFor(x => x.Mobile)
