@@ -15,6 +15,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 		IStringLocalizer<SharedResource> sharedLocalizer,
 		IUnitOfWork unitOfWork)
 	{
+		EducationLevel? educationLevel = null;
 		RuleFor(x => x.Id)
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["Id"]))
 			.NotEqual(UserProfileEducationId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],
@@ -31,7 +32,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 			.NotNull().WithMessage(string.Format(sharedLocalizer["{0}IsRequired"], sharedLocalizer["EducationLevelId"]))
 			.NotEqual(EducationLevelId.Empty).WithMessage(string.Format(sharedLocalizer["{0}IsRequired"],
 				sharedLocalizer["EducationLevelId"]))
-			.Must(id => id == EducationLevelId.Empty || GetEducationLevel(id, unitOfWork) != null)
+			.Must(id => id == EducationLevelId.Empty || (educationLevel ??= GetEducationLevel(id, unitOfWork)) != null)
 			.WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["EducationLevelId"]));
 		RuleFor(x => x.CountryId)
 			.NotNull()
@@ -40,7 +41,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["CountryId"]))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.Country == UiOption.Required;
 			});
 		RuleFor(x => x.EducationalEntityId)
@@ -50,7 +51,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["EducationalEntityId"]))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.EducationalEntity == UiOption.Required;
 			});
 		RuleFor(x => x.College)
@@ -59,7 +60,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 			.MaximumLength(50).WithMessage(string.Format(sharedLocalizer["{0}IsTooLong.MaximumCharactersIs{1}"], sharedLocalizer["College"], 50))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.College == UiOption.Required;
 			});
 		RuleFor(x => x.EducationalEntityOther)
@@ -71,7 +72,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["EducationalEntityOther"], 50))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.EducationalEntityOther == UiOption.Required &&
 				       x.EducationalEntityId == EducationalEntity.Other.Id;
 			});
@@ -84,7 +85,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["Speciality"], 50))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.Speciality == UiOption.Required;
 			});
 		RuleFor(x => x.Grade)
@@ -95,7 +96,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["Grade"], 100))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.Grade == UiOption.Required;
 			});
 		RuleFor(x => x.GradeOff)
@@ -107,7 +108,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 				sharedLocalizer["GradeOff"], 100))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.GradeOff == UiOption.Required;
 			});
 		RuleFor(x => x.RegisterYear)
@@ -117,7 +118,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
 			.LessThanOrEqualTo(DateTime.Now.Year + 1).WithMessage(string.Format(sharedLocalizer["{0}Invalid"], sharedLocalizer["RegisterYear"]))
 			.When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.RegisterYear == UiOption.Required;
 			});
 		RuleFor(x => x.GraduationYear)
@@ -133,7 +134,7 @@ public class UpdateUserProfileEducationCommandValidator : AbstractValidator<Upda
                 sharedLocalizer["GraduationYear"], DateTime.Now.Year + 1))
             .When(x =>
 			{
-				var educationLevel = GetEducationLevel(x.EducationLevelId, unitOfWork);
+				educationLevel ??= GetEducationLevel(x.EducationLevelId, unitOfWork);
 				return educationLevel?.GraduationYear == UiOption.Required && !x.StillStudying;
 			});
 	}
