@@ -21,7 +21,7 @@ public class UserIdentityNotificationMapping : IEntityTypeConfiguration<UserIden
         
         s.Property(x => x.Message)
             .IsRequired()
-            .HasMaxLength(50);
+            .HasMaxLength(50000);
         
         #endregion
         #region Common Entity Config

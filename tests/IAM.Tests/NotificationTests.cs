@@ -108,6 +108,7 @@ public class NotificationTests(ApiFactory api)
 
         var unknownTemplate = await client.Post("CreateSmsNotificationByGroups", new { groups = new[] { group }, batchId = Guid.NewGuid(), emailTemplateId = Guid.NewGuid() });
         await client.Post("CreateSmsNotificationByGroups", new { groups = new[] { group }, batchId = groupBatch, emailTemplateId = template }).Ok<Guid>();
+        var scheduled = await client.Post("CreateSmsNotificationByGroups", new { groups = new[] { group }, batchId = Guid.NewGuid(), emailTemplateId = template, schedule = DateTimeOffset.Now.AddDays(1) }).Ok<Guid>();
         await client.Post("CreateSmsNotificationByUsers", new { users, batchId = usersBatch, emailTemplateId = template }).Ok<Guid>();
         var longText = await SmsTemplate("Your account on the academy portal is ready to use today");
         await client.Post("CreateSmsNotificationByUsers", new { users, batchId = Guid.NewGuid(), emailTemplateId = longText }).Ok<Guid>();
@@ -119,6 +120,7 @@ public class NotificationTests(ApiFactory api)
         Assert.Equal(4, (await Sms($"Welcome {token}")).Length);
         Assert.Equal(2, await SentSms(groupBatch));
         Assert.Equal(2, await SentSms(usersBatch));
+        Assert.Equal(2, await api.Scalar<long>($"SELECT COUNT(Schedule) FROM Noti_SmsNotifications WHERE NotificationBatchId = '{scheduled}'"));
     }
 
     [Fact]
@@ -151,11 +153,12 @@ public class NotificationTests(ApiFactory api)
     {
         var (user, other) = (await api.RegisterUser(), await api.RegisterUser());
         await Sql("INSERT INTO UserIdentityNotifications (Id, UserId, Title, Message, NotificationType, TimeOffset, IsRead) VALUES " +
-                  $"(UUID(), '{user.Id}', 'One', 'First', 0, NOW(), 0), (UUID(), '{user.Id}', 'Two', 'Second', 1, NOW() + INTERVAL 1 SECOND, 0), (UUID(), '{other.Id}', 'Other', 'Not yours', 0, NOW(), 0)");
+                  $"(UUID(), '{user.Id}', 'One', 'First', 0, NOW(), 0), (UUID(), '{user.Id}', 'Two', REPEAT('Second ', 10), 1, NOW() + INTERVAL 1 SECOND, 0), (UUID(), '{other.Id}', 'Other', 'Not yours', 0, NOW(), 0)");
 
         var mine = await api.As(user.Id).List("/api/GetUserIdentityNotification");
 
         Assert.Equal(["One", "Two"], mine.Select(n => n!["title"]!.ToString()));
+        Assert.Equal(70, mine[1]!["message"]!.ToString().Length);
         Assert.Equal("Other", (await api.As(other.Id).List("/api/GetUserIdentityNotification")).Single()!["title"]!.ToString());
     }
 }

@@ -118,7 +118,7 @@ public class UserTests(ApiFactory api)
         var portal = await client.List("/api/GetIdsApplication?query=Portal");
         var notMine = await client.Post("UpdateUserIdentitySelectedContainer", new { userId = user.Id, idsApplicationId = applicationId, idsContainerId = Guid.NewGuid() });
 
-        Assert.NotNull(container);
+        Assert.Equal(containerId, container["userIdentitySelectedContainers"]![0]!["idsContainerId"]!.ToString());
         Assert.Equal(applicationId, updated);
         Assert.NotEmpty(applications);
         Assert.Equal("applications_portal", portal.Single()!["clientId"]!.ToString());

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using LazyCache;
+using Mapster;
 using IAM.Application.Interfaces;
 using IAM.Shared.Extensions;
 using IAM.Shared.Ids;
@@ -57,6 +58,13 @@ namespace IAM.Infrastructure.Persistence.Queries
                     Email = user.Email,
                     HasProfilePhoto = user.ProfilePhoto != null && user.ProfilePhoto.Length > 0,
                     LockoutEnd = user.LockoutEnd,
+                    UserIdentitySelectedContainers = { new UserIdentitySelectedContainerDto
+                    {
+                        UserId = s.UserId,
+                        IdsApplicationId = s.IdsApplicationId,
+                        IdsContainerId = s.IdsContainerId,
+                        IdsContainer = s.IdsContainer.Adapt<IdsContainerDto>()
+                    } },
                 };
                 return userIdentityApplicationDto;
             });

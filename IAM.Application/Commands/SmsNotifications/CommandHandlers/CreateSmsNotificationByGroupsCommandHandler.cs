@@ -70,7 +70,7 @@ public class CreateSmsNotificationByGroupsCommandHandler:ICommandHandler<CreateS
                 
                 foreach (var user in users)
                 {
-                    var result = SmsNotification.Create(user.Mobile, message.Value, batchId);
+                    var result = SmsNotification.Create(user.Mobile, message.Value, batchId, request.Schedule);
                 
                     if (result.Success)
                         models.Add(result.Value);
